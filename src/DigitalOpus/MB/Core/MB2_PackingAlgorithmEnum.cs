@@ -1,0 +1,9 @@
+namespace DigitalOpus.MB.Core
+{
+    public enum MB2_PackingAlgorithmEnum {
+        /// <summary>
+        /// UnitysPackTextures is zero and therefore the default value.
+        /// </summary>
+        UnitysPackTextures,
+        MeshBakerTexturePacker }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ExitMissionCommand : MonoBehaviour
+{
+	/// <summary>
+	/// NGUI click handler that leaves the mission through GameRoot.
+	/// </summary>
+	void OnClick() {
+		GameRoot.ExitMission();
+	}
+}
