@@ -100,7 +100,7 @@ public class CameraManager : MonoBehaviour {
 	/// instead of the previous one.
 	/// </summary>
 	void LateUpdate( ) {
-		PlayerPlaneController player;
+		PlayerUFS player;
 		Vector3 offsetPos = Vector3.zero;
 		Quaternion offsetRot = Quaternion.identity;
 	

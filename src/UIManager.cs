@@ -287,7 +287,7 @@ public class UIManager : MonoBehaviour
 			HidePanel(panel);
 	}
 	
-	public void HidePanels(ScreenType[] panels)
+	public void HidePanels(params ScreenType[] panels)
 	{
 		foreach (ScreenType panel in panels)
 			HidePanel(panel);

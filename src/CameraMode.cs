@@ -1,0 +1,7 @@
+public enum CameraMode
+{
+	CameraMenu,
+	CameraFollow,
+	CameraPhoto,
+	CameraCinematic
+};

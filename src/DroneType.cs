@@ -1,0 +1,8 @@
+public enum DroneType
+{
+	GlobalHawk,
+	Predator,
+	Reaper,
+	X47,
+	AGM158
+};

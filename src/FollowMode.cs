@@ -1,0 +1,5 @@
+public enum FollowMode
+{
+	Behind,
+	Overhead
+};

@@ -1,0 +1,5 @@
+public enum Language
+{
+	Default,
+	EN_US
+};

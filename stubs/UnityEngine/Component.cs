@@ -1,0 +1,225 @@
+// Stand-in for the Unity engine's Component, Behaviour, MonoBehaviour and Transform, plain.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+
+	public class Component : Object {
+		private GameObject _gameObject;
+
+		internal virtual void Attach(GameObject go) { _gameObject = go; }
+
+		public GameObject gameObject { get { return _gameObject; } }
+		public Transform transform { get { return _gameObject.transform; } }
+		public override string name { get { return _gameObject.name; } set { _gameObject.name = value; } }
+		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
+		public bool CompareTag(string t) { return _gameObject.tag == t; }
+
+		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
+		public Component GetComponent(string type) { return _gameObject.GetComponent(type); }
+		public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
+		public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
+		public Component GetComponentInChildren(Type type) { return _gameObject.GetComponentInChildren(type); }
+		public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
+
+		public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
+		public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { _gameObject.SendMessage(methodName, value, options); }
+		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _gameObject.BroadcastMessage(methodName, value, options); }
+
+		public Rigidbody rigidbody { get { return _gameObject.rigidbody; } }
+		public Collider collider { get { return _gameObject.collider; } }
+		public Renderer renderer { get { return _gameObject.renderer; } }
+		public AudioSource audio { get { return _gameObject.audio; } }
+		public Light light { get { return _gameObject.light; } }
+		public Camera camera { get { return _gameObject.camera; } }
+		public ParticleEmitter particleEmitter { get { return _gameObject.particleEmitter; } }
+		public ParticleSystem particleSystem { get { return _gameObject.particleSystem; } }
+		public GUIText guiText { get { return _gameObject.GetComponent<GUIText>(); } }
+	}
+
+	public class Behaviour : Component {
+		private bool _enabled = true;
+		internal bool awoken;
+		internal bool onEnableCalled;
+		internal bool started;
+
+		public bool enabled {
+			get { return _enabled; }
+			set {
+				if (_enabled == value) return;
+				_enabled = value;
+				if (gameObject != null && gameObject.activeInHierarchy && awoken) {
+					if (value) Engine.Enable(this); else Engine.Disable(this);
+				}
+			}
+		}
+	}
+
+	public class MonoBehaviour : Behaviour {
+		public bool useGUILayout = true;
+
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+		public Coroutine StartCoroutine(string methodName) {
+			return StartCoroutine((IEnumerator)Engine.Invoke(this, methodName, null));
+		}
+		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
+		public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.StopCoroutines(this, routine.routine); }
+		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
+
+		public static void print(object message) { Debug.Log(message); }
+	}
+
+	public class Transform : Component, IEnumerable {
+		internal readonly List<Transform> children = new List<Transform>();
+		private Transform _parent;
+
+		public Vector3 localPosition = Vector3.zero;
+		public Quaternion localRotation = Quaternion.identity;
+		public Vector3 localScale = Vector3.one;
+
+		public Transform parent {
+			get { return _parent; }
+			set {
+				Vector3 pos = position;
+				Quaternion rot = rotation;
+				SetParentRaw(value);
+				position = pos;
+				rotation = rot;
+			}
+		}
+
+		internal void SetParentRaw(Transform value) {
+			if (_parent != null) _parent.children.Remove(this);
+			else Engine.RemoveRoot(gameObject);
+			_parent = value;
+			if (_parent != null) _parent.children.Add(this);
+			else Engine.AddRoot(gameObject);
+		}
+
+		public Transform root { get { return _parent == null ? this : _parent.root; } }
+		public int childCount { get { return children.Count; } }
+		public Transform GetChild(int index) { return children[index]; }
+		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+		public bool IsChildOf(Transform t) { return this == t || (_parent != null && _parent.IsChildOf(t)); }
+		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
+
+		/// <summary>Finds a direct child by name, or a descendant by a path of names separated by '/'.</summary>
+		public Transform Find(string name) {
+			Transform current = this;
+			foreach (string part in name.Split('/')) {
+				Transform next = null;
+				foreach (Transform c in current.children) if (c.name == part) { next = c; break; }
+				if (next == null) return null;
+				current = next;
+			}
+			return current;
+		}
+		public Transform FindChild(string name) { return Find(name); }
+
+		internal string GetPath() { return _parent == null ? name : _parent.GetPath() + "/" + name; }
+
+		public Vector3 position {
+			get { return _parent == null ? localPosition : _parent.TransformPoint(localPosition); }
+			set { localPosition = _parent == null ? value : _parent.InverseTransformPoint(value); }
+		}
+		public Quaternion rotation {
+			get { return _parent == null ? localRotation : _parent.rotation * localRotation; }
+			set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
+		}
+		public Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+
+		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
+
+		public Vector3 TransformPoint(Vector3 p) {
+			Vector3 q = localPosition + localRotation * Vector3.Scale(localScale, p);
+			return _parent == null ? q : _parent.TransformPoint(q);
+		}
+		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
+		public Vector3 InverseTransformPoint(Vector3 p) {
+			Vector3 q = _parent == null ? p : _parent.InverseTransformPoint(p);
+			q = Quaternion.Inverse(localRotation) * (q - localPosition);
+			return new Vector3(Div(q.x, localScale.x), Div(q.y, localScale.y), Div(q.z, localScale.z));
+		}
+		public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
+		private static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
+		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+		public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
+		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+		public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
+
+		public void Translate(Vector3 v) { Translate(v, Space.Self); }
+		public void Translate(Vector3 v, Space space) { position += space == Space.Self ? TransformDirection(v) : v; }
+		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
+		public void Rotate(Vector3 euler, Space space) {
+			Quaternion q = Quaternion.Euler(euler);
+			if (space == Space.Self) localRotation = localRotation * q;
+			else rotation = q * rotation;
+		}
+		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+		public void Rotate(float x, float y, float z, Space space) { Rotate(new Vector3(x, y, z), space); }
+		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
+		public void Rotate(Vector3 axis, float angle, Space space) {
+			if (space == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
+			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+		}
+		public void RotateAround(Vector3 point, Vector3 axis, float angle) {
+			Quaternion q = Quaternion.AngleAxis(angle, axis);
+			position = point + q * (position - point);
+			rotation = q * rotation;
+		}
+		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
+		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
+		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+		public void LookAt(Vector3 worldPosition, Vector3 worldUp) {
+			Vector3 dir = worldPosition - position;
+			if (dir.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(dir, worldUp);
+		}
+	}
+
+	public class YieldInstruction { }
+
+	public sealed class WaitForSeconds : YieldInstruction {
+		internal float seconds;
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+
+	public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+	public sealed class Coroutine : YieldInstruction {
+		internal MonoBehaviour owner;
+		internal IEnumerator routine;
+		internal object waitingFor;
+		internal float resumeTime;
+		internal bool finished;
+	}
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute {
+		public Type m_Type0, m_Type1, m_Type2;
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
+	}
+
+	public sealed class HideInInspector : Attribute { }
+	public sealed class SerializeField : Attribute { }
+	public sealed class ExecuteInEditMode : Attribute { }
+	public sealed class AddComponentMenu : Attribute {
+		public AddComponentMenu(string menuName) { }
+	}
+	public sealed class RangeAttribute : Attribute {
+		public readonly float min, max;
+		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+	}
+}
