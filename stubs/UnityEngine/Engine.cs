@@ -48,6 +48,8 @@ namespace UnityEngine {
 			_destroyQueue.Clear();
 			_loadQueue.Clear();
 			_building = 0;
+			errors.Clear();
+			Physics.Reset();
 			Time.timeD = Time.fixedTimeD = Time.realD = 0;
 			Time.timeScale = 1f;
 			Time.frameCount = 0;
@@ -90,7 +92,7 @@ namespace UnityEngine {
 			} finally {
 				_building--;
 			}
-			if (_building == 0) foreach (GameObject go in roots.ToArray()) Awaken(go);
+			if (_building == 0) Awaken(roots.ToArray());
 		}
 
 		/// <summary>Runs frames for the given seconds of unscaled time.</summary>
@@ -172,10 +174,13 @@ namespace UnityEngine {
 
 		// ---- lifecycle ----
 
-		/// <summary>A newly active hierarchy: every Awake first, then every OnEnable.</summary>
-		internal static void Awaken(GameObject go) {
-			if (_building > 0 || go == null || !go.activeInHierarchy || go.isAsset) return;
-			List<MonoBehaviour> list = Behaviours(go, true);
+		/// <summary>Newly active hierarchies: every Awake first, then every OnEnable.</summary>
+		internal static void Awaken(params GameObject[] objects) {
+			if (_building > 0) return;
+			List<MonoBehaviour> list = new List<MonoBehaviour>();
+			foreach (GameObject go in objects) {
+				if (go != null && go.activeInHierarchy && !go.isAsset) list.AddRange(Behaviours(go, true));
+			}
 			foreach (MonoBehaviour mb in list) {
 				if (!mb.awoken && !mb.destroyed && mb.gameObject.activeInHierarchy) {
 					mb.awoken = true;
@@ -251,11 +256,19 @@ namespace UnityEngine {
 			return m == null ? null : InvokeMethod(mb, m, value);
 		}
 
+		/// <summary>Exceptions thrown by scripts: each is logged and the frame goes on, as in Unity.</summary>
+		public static readonly List<Exception> errors = new List<Exception>();
+
+		private static void Report(Exception e) {
+			errors.Add(e);
+			Debug.LogException(e);
+		}
+
 		private static object InvokeMethod(MonoBehaviour mb, MethodInfo m, object value) {
 			try {
 				return m.Invoke(mb, m.GetParameters().Length == 1 ? new object[] { value } : null);
 			} catch (TargetInvocationException e) {
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				Report(e.InnerException);
 				return null;
 			}
 		}
@@ -282,10 +295,9 @@ namespace UnityEngine {
 			bool more;
 			try {
 				more = c.routine.MoveNext();
-			} catch (Exception) {
-				c.finished = true;
-				_coroutines.Remove(c);
-				throw;
+			} catch (Exception e) {
+				more = false;
+				Report(e);
 			}
 			if (!more) {
 				c.finished = true;
@@ -383,7 +395,7 @@ namespace UnityEngine {
 				return copy;
 			}
 			if (type.IsValueType || !type.IsSerializable) return value;
-			object clone = Activator.CreateInstance(type, true);
+			object clone = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
 				if (!f.IsInitOnly) f.SetValue(clone, CopyValue(f.GetValue(value), map, depth + 1));
 			}

@@ -241,6 +241,8 @@ namespace UnityEngine {
 			return Raycast(ray.origin, ray.direction, distance, layerMask);
 		}
 
+		internal static void Reset() { _touching.Clear(); }
+
 		/// <summary>One fixed step: integrate every body, then send trigger enter and exit messages.</summary>
 		internal static void Step(float dt) {
 			foreach (GameObject go in Engine.AllObjects()) {

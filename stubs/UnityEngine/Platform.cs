@@ -150,7 +150,10 @@ namespace UnityEngine {
 		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
+		public static void LogException(Exception e) {
+			string[] stack = (e.StackTrace ?? "").Split('\n');
+			Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + " " + stack[0].Trim());
+		}
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
