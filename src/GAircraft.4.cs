@@ -143,7 +143,7 @@ public partial class GAircraft : MonoBehaviour
 			}
 			// When set, airflow at every point is zero, so all speed-dependent terms below act as
 			// if the aircraft were still in the air.
-			if (this.GAircraftDropPointVelocity)
+			if (GAircraftDropPointVelocity)
 			{
 				this.tmp_v = Vector3.zero;
 			}
@@ -877,7 +877,7 @@ public partial class GAircraft : MonoBehaviour
 				break;
 			}
 			// Zero airflow when point velocity is dropped; otherwise unscaled.
-			if (this.GAircraftDropPointVelocity)
+			if (GAircraftDropPointVelocity)
 			{
 				this.tmp_v = Vector3.zero;
 			}
