@@ -202,7 +202,8 @@ public class GameRoot : MonoBehaviour {
 	}
 	
 	public static void ReplayMission() {
-		
+		Gui.HidePanels(ScreenType.MissionFail, ScreenType.MissionSuccess);
+		StartMission();
 	}
 	
 	public static void ExitMission() {
