@@ -114,7 +114,7 @@ public class LanguageManager : MonoBehaviour {
 		int avoidLockup = 50;
 		while( result == null ) {
 			// get one at random
-			int object_id = Mathf.FloorToInt( Random.value * ( objectives.Length - 1 ) );
+			int object_id = Random.Range( 0, objectives.Length );
 			result = objectives[ object_id ];
 			
 			// go on next iteration if this objective is hidden (i.e. given as a bonus at next rank)

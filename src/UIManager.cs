@@ -248,10 +248,10 @@ public class UIManager : MonoBehaviour
 			HidePanel(_currentPanel);
 		
 		Debug.Log("GUI > change panel \"" + panel + "\" " + (hideCurrent ? "and hide current \"" + _currentPanel : "\""));
-		_currentPanel = panel;
-		
 		if (hideCurrent)
 			_previousPanel = _currentPanel;
+		
+		_currentPanel = panel;
 		
 		_currentPanel.gameObject.SetActive(true);
 		_currentPanel.Refresh();

@@ -15,7 +15,11 @@ public class UIGrid : MonoBehaviour
 	public float cellHeight = 200f;
 	public bool sorted = false;
 
-	void Start()
+	/// <summary>
+	/// Laid out on waking, so a UICenterOnChild on the same object centres the laid-out children
+	/// when it starts.
+	/// </summary>
+	void Awake()
 	{
 		Reposition();
 	}
