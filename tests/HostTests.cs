@@ -4,34 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Jobs 1–7, 15 and 16 through the host's commands, and the rules they rest on.</summary>
-public class HostTests : EngineTest {
-	readonly Host host;
-
-	public HostTests() {
-		host = new Host();
-		// The unlock-all item is a static of the game's: each test starts unpaid.
-		StoreItem.UNLOCK_ALL.isBought = false;
-		Application.lastOpenedUrl = null;
-	}
-
-	string Run(params string[] lines) {
-		string output = "";
-		foreach (string line in lines) output = host.Execute(line);
-		return output;
-	}
-
-	/// <summary>Starts the main scene as the free version, which only a test may set.</summary>
-	void StartFree() {
-		Engine.LoadScene(1, false);
-		GameRoot.instance.freeVersion = true;
-		Engine.Run(0.1f);
-	}
-
-	static string Line(string screen, string name) {
-		foreach (string line in screen.Split('\n')) if (line.StartsWith(name + ": ")) return line.Substring(name.Length + 2);
-		return null;
-	}
-
+public class HostTests : HostTest {
 	[Fact]
 	public void StartShowsTheTitleWithMusicAndSavesProgress() {
 		host.Start();
@@ -43,7 +16,7 @@ public class HostTests : EngineTest {
 	}
 
 	[Fact]
-	public void MenuNavigationChangesGoesBackAndClosesOnTouch() {
+	public void MenuNavigationChangesScreensAndGoesBack() {
 		host.Start();
 		Assert.StartsWith("panels: MenuBackground, SelectAircraftPanel\n", Run("click PlayButton", "screen"));
 		Assert.StartsWith("panels: MenuBackground, TitlePanel\n", Run("click AircraftBackButton", "screen"));
