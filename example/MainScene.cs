@@ -217,6 +217,7 @@ public static class MainScene {
 		briefing.objective2 = Objective("Objective2", panel);
 		briefing.objective3 = Objective("Objective3", panel);
 		Button<StartMissionCommand>("StartMissionButton", panel, "Start mission");
+		Button<PlayMissionCommand>("FlyButton", panel, "Fly");
 		Button<BackButtonCommand>("BriefingBackButton", panel, "Back");
 	}
 
