@@ -4,12 +4,10 @@ using Xunit;
 
 /// <summary>Jobs 10–12 and 14 through the host's commands, and the crash rules they rest on.</summary>
 public class CombatTests : HostTest {
-	void Dismiss() { while (GameObject.Find("HintOverlay") != null) Run("click HintOverlay"); }
-
 	/// <summary>Full throttle until the drone is 10 m up; the next task's hint dismissed.</summary>
 	void TakeOff() {
 		Run("slide ThrottleSlider 1", "wait 18");
-		Dismiss();
+		DismissHints();
 		Assert.False(GameRoot.Player.isOnGround);
 	}
 
@@ -19,7 +17,7 @@ public class CombatTests : HostTest {
 	public void MissilesLockOnAndReloadAndTheGunFiresAndAims() {
 		host.Start();
 		Run("click PlayButton", "click AircraftRightButton", "click SelectAircraftButton", "click DesertStorm", "click StartMissionButton", "wait 6");
-		Dismiss();
+		DismissHints();
 		string screen = Run("click MissileButton", "screen");
 		Assert.Equal("Missiles x4", Line(screen, "MissileButtonLabel"));
 		Assert.Equal("Ammo x500", Line(screen, "GunButtonLabel"));
@@ -42,7 +40,7 @@ public class CombatTests : HostTest {
 		Assert.Equal(0, truck.GetComponent<DamageManager>().HP);
 		Assert.Equal("Missiles x3", Line(screen, "MissileButtonLabel"));
 		Assert.Equal("HP: 0 | ", Line(screen, "TargetHpLabel"));
-		Dismiss();
+		DismissHints();
 		Assert.Equal("Reloading...", Line(Run("click MissileButton", "click MissileButton", "click MissileButton", "screen"), "MissileButtonLabel"));
 		Assert.Equal("Missiles x4", Line(Run("wait 10.1", "screen"), "MissileButtonLabel"));
 
@@ -123,21 +121,6 @@ public class CombatTests : HostTest {
 		Assert.StartsWith("panels: MenuBackground, MissionFailPanel\n", Run("click ExitMissionButton", "wait 6", "screen"));
 		Assert.Equal(MissionFailReason.UserCancelled, GameRoot.Missions.failReason);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.Empty(Engine.errors);
-	}
-
-	[Fact]
-	public void ATimedMissionFailsWhenTheTimeRunsOut() {
-		host.Start();
-		// Ranks from 2 have a mission timer; a few seconds stand for its twelve minutes.
-		GameRoot.Missions.playerProgress.LoadRank(2);
-		GameRoot.Missions.playerProgress.mission.timer = 3;
-		Run("click PlayButton", "click SelectAircraftButton", "click DesertStorm", "click StartMissionButton", "wait 6");
-		Dismiss();
-		Assert.Equal("0:01", Line(Run("wait 1.1", "screen"), "TimerLabel"));
-		Run("wait 2.1");
-		Assert.Equal(MissionFailReason.Timeout, GameRoot.Missions.failReason);
-		Assert.StartsWith("panels: MenuBackground, MissionFailPanel\n", Run("wait 5", "screen"));
 		Assert.Empty(Engine.errors);
 	}
 

@@ -41,6 +41,11 @@ public abstract class HostTest : EngineTest {
 		MissionData mission = GameRoot.Missions.playerProgress.mission;
 		for (int i = 0; i < objectiveIds.Length; i++) mission.objectives[i] = LanguageManager.GetObjectiveById(objectiveIds[i]);
 		Run("click PlayButton", "click SelectAircraftButton", "click " + location, "click StartMissionButton", "wait 6");
+		DismissHints();
+	}
+
+	/// <summary>Taps the hint overlay until its last page closes it.</summary>
+	protected void DismissHints() {
 		while (GameObject.Find("HintOverlay") != null) Run("click HintOverlay");
 	}
 }

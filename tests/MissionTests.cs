@@ -200,14 +200,14 @@ public class MissionTests : HostTest {
 		host.Start();
 		GameRoot.Missions.playerProgress.mission.timer = 3;
 		Run("click PlayButton", "click SelectAircraftButton", "click DesertStorm", "click StartMissionButton", "wait 6");
-		while (GameObject.Find("HintOverlay") != null) Run("click HintOverlay");
+		DismissHints();
 		Assert.Equal("0:02", Line(Run("wait 0.5", "screen"), "TimerLabel"));
 		Assert.Equal("Time out!", Line(Run("wait 2.6", "screen"), "HintLabel"));
 		Assert.Equal(MissionFailReason.Timeout, GameRoot.Missions.failReason);
 		string screen = Run("wait 5", "screen");
 		Assert.StartsWith("panels: MenuBackground, MissionFailPanel\n", screen);
 		Run("click RetryButton", "wait 6");
-		while (GameObject.Find("HintOverlay") != null) Run("click HintOverlay");
+		DismissHints();
 		Assert.StartsWith("panels: HUDPanel\n", Run("screen"));
 		Assert.IsType<TakeoffTask>(Mission.currentTask);
 		Assert.InRange(GameRoot.Missions.timeLeft, 2.9f, 3f);
