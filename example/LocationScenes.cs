@@ -4,7 +4,7 @@
 using UnityEngine;
 
 public static class LocationScenes {
-	/// <summary>The World's terrain layer: the main scene's World has terrainLayers = 1 &lt;&lt; 8.</summary>
+	/// <summary>The layer of the ground and runways, which World and the flight model raycast against.</summary>
 	public const int TerrainLayer = 8;
 	/// <summary>The tag the drones' TargetingSystem looks for; only destroy targets carry it.</summary>
 	public const string TargetTag = "Target";

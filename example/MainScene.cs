@@ -3,9 +3,6 @@
 using UnityEngine;
 
 public static class MainScene {
-	/// <summary>The layer of the ground in the location scenes, which World raycasts against.</summary>
-	public const int TerrainLayer = 8;
-
 	public static void Build() {
 		// GameRoot and its managers. The store comes before GameRoot on the same object, so its
 		// items exist when GameRoot's Start shows the first panel.
@@ -14,7 +11,7 @@ public static class MainScene {
 		GameRoot root = rootObj.AddComponent<GameRoot>();
 		root.store = store;
 		root.world = Child<World>("World", rootObj);
-		root.world.terrainLayers = 1 << TerrainLayer;
+		root.world.terrainLayers = 1 << LocationScenes.TerrainLayer;
 		root.controls = Child<ControlsUFS>("Controls", rootObj);
 		root.missions = Child<MissionManager>("Missions", rootObj);
 		root.language = Child<LanguageManager>("Language", rootObj);

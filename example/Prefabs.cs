@@ -1,3 +1,5 @@
+// The host's code building, in place of Unity prefab assets, the drones and effects the scripts
+// load with Resources.Load.
 using UnityEngine;
 
 /// <summary>
@@ -5,12 +7,6 @@ using UnityEngine;
 /// World.CreatePlane instantiates and the effects World adds. Register runs once at host start.
 /// </summary>
 public static class Prefabs {
-	/// <summary>The tag the drones' TargetingSystem looks for; scene targets carry it.</summary>
-	public const string TargetTag = "Target";
-
-	/// <summary>The layer of the location scenes' ground, which the flight model stands on.</summary>
-	public const int TerrainLayer = 8;
-
 	public static void Register() {
 		// name, span/height/length (m), mass (kg), lift-off and top speed (m/s), thrust (m/s²),
 		// gear height (m), missile launchers × missiles each, machine gun
@@ -40,14 +36,14 @@ public static class Prefabs {
 			aircraft.maxSpeed = maxSpeed;
 			aircraft.thrust = thrust;
 			aircraft.gearHeight = gearHeight;
-			aircraft.groundLayers = 1 << TerrainLayer;
+			aircraft.groundLayers = 1 << LocationScenes.TerrainLayer;
 
 			// PlayerUFS brings its AudioSource and UFSProxy; the Aircraft before it steps first.
 			PlayerUFS player = root.AddComponent<PlayerUFS>();
 			player.cameraOffset = new Vector3(0f, 2f + size.x * 0.1f, -(size.z + size.x * 0.5f));
 
 			TargetingSystem targeting = root.AddComponent<TargetingSystem>();
-			targeting.targetTags = new string[] { TargetTag };
+			targeting.targetTags = new string[] { LocationScenes.TargetTag };
 
 			player.missileLaunchers = new ReloadableWeaponLauncher[launchers];
 			for (int i = 0; i < launchers; i++) {
