@@ -3,8 +3,6 @@ using UnityEngine;
 
 public class UITexture : UIWidget
 {
-	public Texture mainTexture;
-
 	[SerializeField]
 	Material mMaterial;
 

@@ -15,12 +15,9 @@ namespace UnityEngine {
 		public static float time { get { return inFixedStep ? (float)fixedTimeD : (float)timeD; } }
 		public static float fixedTime { get { return (float)fixedTimeD; } }
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : Engine.frameTime * _timeScale; } }
-		public static float unscaledDeltaTime { get { return Engine.frameTime; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale { get { return _timeScale; } set { _timeScale = Math.Max(0f, value); } }
 		public static float realtimeSinceStartup { get { return (float)realD; } }
-		public static float timeSinceLevelLoad { get { return (float)(timeD - Engine.levelLoadTime); } }
 		public static int frameCount { get; internal set; }
 	}
 
@@ -33,7 +30,6 @@ namespace UnityEngine {
 		public static float frameTime = 0.02f;
 
 		internal static readonly List<GameObject> roots = new List<GameObject>();
-		internal static double levelLoadTime;
 		private static readonly Dictionary<int, KeyValuePair<string, Action>> _scenes = new Dictionary<int, KeyValuePair<string, Action>>();
 		private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
 		private static readonly List<KeyValuePair<Object, double>> _destroyQueue = new List<KeyValuePair<Object, double>>();
@@ -53,7 +49,6 @@ namespace UnityEngine {
 			Time.timeD = Time.fixedTimeD = Time.realD = 0;
 			Time.timeScale = 1f;
 			Time.frameCount = 0;
-			levelLoadTime = 0;
 			Application.loadedLevel = 0;
 			Input.Clear();
 		}
@@ -76,7 +71,6 @@ namespace UnityEngine {
 				foreach (GameObject go in roots.ToArray()) if (!go.keepOnLoad) DestroyNow(go);
 				Application.loadedLevel = index;
 				Application.loadedLevelName = _scenes[index].Key;
-				levelLoadTime = Time.timeD;
 			}
 			Build(_scenes[index].Value);
 		}

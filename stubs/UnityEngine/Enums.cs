@@ -1,10 +1,5 @@
-// Stand-in for the small Unity engine enums Space, ForceMode, SendMessageOptions, RuntimePlatform and WrapMode.
+// Stand-in for the small Unity engine enums ForceMode, SendMessageOptions, RuntimePlatform and WrapMode.
 namespace UnityEngine {
-	public enum Space {
-		World = 0,
-		Self = 1
-	}
-
 	public enum ForceMode {
 		Force = 0,
 		Acceleration = 5,

@@ -4,7 +4,6 @@ using System;
 namespace UnityEngine {
 	public static class Mathf {
 		public const float PI = (float)Math.PI;
-		public const float Infinity = float.PositiveInfinity;
 		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Epsilon = float.Epsilon;
 		public const float Deg2Rad = PI / 180f;
@@ -83,15 +82,6 @@ namespace UnityEngine {
 
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 
-		public static float LerpAngle(float a, float b, float t) {
-			return a + DeltaAngle(a, b) * Clamp01(t);
-		}
-
-		public static float InverseLerp(float a, float b, float value) {
-			if (a == b) return 0f;
-			return Clamp01((value - a) / (b - a));
-		}
-
 		public static float MoveTowards(float current, float target, float maxDelta) {
 			if (Abs(target - current) <= maxDelta) return target;
 			return current + Sign(target - current) * maxDelta;
@@ -110,45 +100,6 @@ namespace UnityEngine {
 		public static float PingPong(float t, float length) {
 			t = Repeat(t, length * 2f);
 			return length - Abs(t - length);
-		}
-
-		public static bool Approximately(float a, float b) {
-			return Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8f);
-		}
-
-		public static float SmoothStep(float from, float to, float t) {
-			t = Clamp01(t);
-			t = t * t * (3f - 2f * t);
-			return from + (to - from) * t;
-		}
-
-		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime) {
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
-		}
-
-		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed) {
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-		}
-
-		// Critically damped spring with a rational approximation of exp(-omega * dt).
-		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime) {
-			if (deltaTime <= 0f) return current;
-			smoothTime = Max(0.0001f, smoothTime);
-			float omega = 2f / smoothTime;
-			float x = omega * deltaTime;
-			float decay = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-			float goal = target;
-			float maxChange = maxSpeed * smoothTime;
-			float change = Clamp(current - target, -maxChange, maxChange);
-			target = current - change;
-			float temp = (currentVelocity + omega * change) * deltaTime;
-			currentVelocity = (currentVelocity - omega * temp) * decay;
-			float result = target + (change + temp) * decay;
-			if ((goal - current > 0f) == (result > goal)) {
-				result = goal;
-				currentVelocity = 0f;
-			}
-			return result;
 		}
 	}
 }

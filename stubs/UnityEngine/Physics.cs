@@ -36,11 +36,7 @@ namespace UnityEngine {
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
 
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
 		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
-		public bool IsSleeping() { return false; }
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
@@ -87,7 +83,6 @@ namespace UnityEngine {
 		public Vector3 GetPointVelocity(Vector3 worldPoint) {
 			return velocity + Vector3.Cross(angularVelocity, worldPoint - worldCenterOfMass);
 		}
-		public Vector3 GetRelativePointVelocity(Vector3 relativePoint) { return GetPointVelocity(transform.TransformPoint(relativePoint)); }
 
 		private Vector3 ApplyInverseInertia(Vector3 worldTorque) {
 			Quaternion frame = transform.rotation * inertiaTensorRotation;

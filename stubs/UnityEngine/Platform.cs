@@ -13,9 +13,7 @@ namespace UnityEngine {
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; }
-		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
-		public static string persistentDataPath { get { return Path.GetTempPath(); } }
 		public static bool quitRequested;
 		public static string lastOpenedUrl;
 
@@ -104,8 +102,6 @@ namespace UnityEngine {
 		public static string GetString(string key) { return Get(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static bool HasKey(string key) { return Values().ContainsKey(key); }
-		public static void DeleteKey(string key) { Values().Remove(key); Save(); }
-		public static void DeleteAll() { Values().Clear(); Save(); }
 	}
 
 	/// <summary>
@@ -139,11 +135,9 @@ namespace UnityEngine {
 			return null;
 		}
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static void UnloadUnusedAssets() { }
 	}
 
 	public static class Debug {
-		public static bool isDebugBuild = true;
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
@@ -154,13 +148,6 @@ namespace UnityEngine {
 			string[] stack = (e.StackTrace ?? "").Split('\n');
 			Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + " " + stack[0].Trim());
 		}
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-		public static void Break() { }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -194,14 +181,9 @@ namespace UnityEngine {
 		public static bool GetKeyDown(KeyCode key) { return _down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return _up.Contains(key); }
 		public static bool GetMouseButton(int button) { return _held.Contains(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonDown(int button) { return _down.Contains(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return _up.Contains(KeyCode.Mouse0 + button); }
 		public static float GetAxis(string axisName) { return _axes.TryGetValue(axisName, out float v) ? v : 0f; }
-		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-		public static bool anyKey { get { return _held.Count > 0; } }
 		public static int touchCount { get { return _touches.Count; } }
 		public static Touch GetTouch(int index) { return _touches[index]; }
-		public static Touch[] touches { get { return _touches.ToArray(); } }
 
 		internal static void EndFrame() { _down.Clear(); _up.Clear(); }
 		internal static void Clear() {

@@ -109,14 +109,6 @@ namespace UnityEngine {
 			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
 		}
 
-		public void ToAngleAxis(out float angle, out Vector3 axis) {
-			Quaternion q = Normalize(this);
-			if (q.w < 0f) q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-			float s = Mathf.Sqrt(Mathf.Max(0f, 1f - q.w * q.w));
-			angle = 2f * Mathf.Acos(Mathf.Clamp(q.w, -1f, 1f)) * Mathf.Rad2Deg;
-			axis = s < 1e-6f ? Vector3.right : new Vector3(q.x / s, q.y / s, q.z / s);
-		}
-
 		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 
 		// +z turns to forward, +y as close to upwards as possible.
@@ -153,9 +145,6 @@ namespace UnityEngine {
 			return Normalize(q);
 		}
 
-		public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
-		public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
-
 		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection) {
 			Vector3 a = fromDirection.normalized;
 			Vector3 b = toDirection.normalized;
@@ -167,10 +156,6 @@ namespace UnityEngine {
 			}
 			Vector3 c = Vector3.Cross(a, b);
 			return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
-		}
-
-		public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection) {
-			this = FromToRotation(fromDirection, toDirection);
 		}
 
 		public static Quaternion Inverse(Quaternion rotation) {
@@ -196,10 +181,6 @@ namespace UnityEngine {
 			t = Mathf.Clamp01(t);
 			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
 			return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
-		}
-
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) {
-			return SlerpUnclamped(a, b, Mathf.Clamp01(t));
 		}
 
 		static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t) {

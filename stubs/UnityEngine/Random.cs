@@ -23,33 +23,5 @@ namespace UnityEngine {
 			if (min < max) return (int)(min + (long)(s_Rng.NextDouble() * ((long)max - min)));
 			return (int)(min - (long)(s_Rng.NextDouble() * ((long)min - max)));
 		}
-
-		public static Vector3 insideUnitSphere {
-			get {
-				while (true) {
-					Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1f) return v;
-				}
-			}
-		}
-
-		public static Vector2 insideUnitCircle {
-			get {
-				while (true) {
-					Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1f) return v;
-				}
-			}
-		}
-
-		public static Vector3 onUnitSphere {
-			get {
-				while (true) {
-					Vector3 v = insideUnitSphere;
-					float sqr = v.sqrMagnitude;
-					if (sqr > 1e-4f) return v / Mathf.Sqrt(sqr);
-				}
-			}
-		}
 	}
 }

@@ -245,25 +245,6 @@ namespace UnityEngine {
 			return Quaternion.AngleAxis(step * Mathf.Rad2Deg, axis) * dirA * len;
 		}
 
-		public static Vector3 Project(Vector3 vector, Vector3 onNormal) {
-			float sqr = Dot(onNormal, onNormal);
-			if (sqr < Mathf.Epsilon) return zero;
-			return onNormal * (Dot(vector, onNormal) / sqr);
-		}
-
-		public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal) {
-			return vector - Project(vector, planeNormal);
-		}
-
-		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength) {
-			if (vector.sqrMagnitude > maxLength * maxLength) return vector.normalized * maxLength;
-			return vector;
-		}
-
-		public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal) {
-			return inDirection - 2f * Dot(inNormal, inDirection) * inNormal;
-		}
-
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
