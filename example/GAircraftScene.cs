@@ -20,7 +20,7 @@ public static class GAircraftScene {
 		plane.kineticsInertiaTensor = new Vector3(1200f, 2000f, 1000f);
 		plane.inputElevatorSource = GAircraft.TAxisSource.keys;
 		plane.inputAileronsSource = GAircraft.TAxisSource.keys;
-		// Level flight: 24 m/s with the throttle at 75%.
+		// Starts nose level at 24 m/s with the throttle at 75%, where it sinks slowly.
 		plane.placeAt(aircraft.transform.position, Vector3.zero, 24f, 0.75f);
 
 		GSurface wing = Part<GSurface>("wing", aircraft, new Vector3(0f, 0f, 0f), new Vector3(10f, 0.1f, 1.5f));

@@ -148,7 +148,7 @@ public partial class GAircraft : MonoBehaviour
 				Type type = field.FieldType;
 				if (type == typeof(float)) field.SetValue(desc, float.Parse(value, CultureInfo.InvariantCulture));
 				else if (type == typeof(int)) field.SetValue(desc, int.Parse(value, CultureInfo.InvariantCulture));
-				else if (type == typeof(bool)) field.SetValue(desc, value == "1" || value.ToLowerInvariant() == "true");
+				else if (type == typeof(bool)) field.SetValue(desc, value == "1" || (value != "0" && bool.Parse(value)));
 				else if (type == typeof(string)) field.SetValue(desc, value);
 				else if (type.IsEnum) field.SetValue(desc, Enum.Parse(type, value, true));
 				else if (type == typeof(Vector3))

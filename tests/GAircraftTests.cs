@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -92,6 +93,34 @@ public class GAircraftTests : EngineTest {
 		Assert.True(at(20f), "S: " + elevator.transform.localEulerAngles);
 		Hold(KeyCode.W, 2f);
 		Assert.True(at(-20f), "W: " + elevator.transform.localEulerAngles);
+	}
+
+	[Fact]
+	public void LabelledChildrenTakeTheirFieldsAndSkipUnknownOrBadOnes() {
+		Transform elevator = null;
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		try {
+			Build(false, go => {
+				// The scene's fuselage, with an unknown field and a bad boolean.
+				Transform fuselage = new GameObject("surface:fuselage surfaceEnableThin=false coefficientZDragWhenZNegativeFlow=0.1 coefficientYLiftWhenZNegativeFlow=0 colour=red surfaceEnable=maybe").transform;
+				fuselage.parent = go.transform;
+				fuselage.localScale = new Vector3(0.8f, 0.8f, 5f);
+				elevator = new GameObject("pivot:elevator ch1Source=elevator ch1PivotAngleWhenMin=-30 ch1PivotAngleWhenMax=30 limitMax=twenty").transform;
+				elevator.parent = go.transform;
+				new GameObject("wind").AddComponent<GWindBasic>().wind = new Vector3(0f, 0f, -20f);
+				plane.inputElevatorSource = GAircraft.TAxisSource.keys;
+			});
+			Hold(KeyCode.S, 2f);
+		} finally {
+			Console.SetOut(console);
+		}
+		// The headwind pushes the box back and does not lift it; the pivot turns unclamped.
+		Assert.True(plane.rigidbody.velocity.z < -0.1f, plane.rigidbody.velocity.ToString());
+		Assert.Equal(0f, plane.rigidbody.velocity.y, 3);
+		Assert.True(Quaternion.Angle(elevator.localRotation, Quaternion.Euler(30f, 0f, 0f)) < 0.5f, elevator.localEulerAngles.ToString());
+		foreach (string word in new[] { "colour=red", "surfaceEnable=maybe", "limitMax=twenty" }) Assert.Contains("cannot set '" + word + "'", log.ToString());
 	}
 
 	[Fact]
