@@ -330,7 +330,7 @@ public static class MainScene {
 		return label;
 	}
 
-	/// <summary>A touchable object with the given script and, when there is text, a label child named NAME + "Label".</summary>
+	/// <summary>A touchable object with the given script, a label child named NAME + "Label", and a sprite when there is text (always on an image button).</summary>
 	private static T Button<T>(string name, GameObject parent, string text) where T : Component {
 		GameObject go = Obj(name, parent);
 		if (text.Length > 0 || typeof(T) == typeof(UIImageButton)) go.AddComponent<UISprite>();

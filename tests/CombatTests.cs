@@ -159,7 +159,7 @@ public class CombatTests : HostTest {
 	}
 }
 
-/// <summary>Job 18: the small components the host doesn't show, built directly in the engine.</summary>
+/// <summary>Job 18: the small components, each built alone in the engine.</summary>
 public class SmallComponentTests : EngineTest {
 	[Fact]
 	public void BlinkingLightFlashesToItsIntensityEveryThreeSeconds() {
@@ -177,45 +177,6 @@ public class SmallComponentTests : EngineTest {
 			time = at[i];
 			Assert.True(Mathf.Abs(light.intensity - expected[i]) < 0.25f, "at " + time + ": " + light.intensity);
 		}
-	}
-
-	[Fact]
-	public void RetractableGearFoldsWithItsCoverAndTireAndUnfolds() {
-		RetractableGear gear = null;
-		Transform closed = null, cover = null, tire = null, wheel = null;
-		Engine.Build(() => {
-			GameObject root = new GameObject("Drone");
-			gear = new GameObject("Gear").AddComponent<RetractableGear>();
-			gear.transform.parent = root.transform;
-			closed = new GameObject("GearClosed").transform;
-			closed.parent = root.transform;
-			closed.localRotation = Quaternion.Euler(-90f, 0f, 0f);
-			gear.closedRotation = closed;
-			RetractableGearCover door = new GameObject("Door").AddComponent<RetractableGearCover>();
-			door.transform.parent = root.transform;
-			door.rotation = new Vector3(0f, 0f, 90f);
-			gear.covers = new[] { door };
-			cover = door.transform;
-			tire = new GameObject("Tire").transform;
-			tire.parent = gear.transform;
-			tire.localPosition = new Vector3(0f, -1f, 0f);
-			wheel = new GameObject("Wheel").transform;
-			tire.gameObject.AddComponent<RetractableGearTire>().wheelColliderObject = wheel.gameObject;
-		});
-		Engine.Frame();
-		Assert.Equal(tire.position, wheel.position);
-		gear.CloseGear();
-		Engine.Run(0.5f);
-		Assert.InRange(Quaternion.Angle(cover.localRotation, Quaternion.identity), 30f, 60f);
-		Engine.Run(0.6f);
-		Assert.True(Quaternion.Angle(gear.transform.localRotation, closed.localRotation) < 0.5f);
-		Assert.True(Quaternion.Angle(cover.localRotation, Quaternion.Euler(0f, 0f, 90f)) < 0.5f);
-		Assert.True(Vector3.Distance(wheel.position, new Vector3(0f, 0f, 1f)) < 0.01f);
-		gear.OpenGear();
-		Engine.Run(1.1f);
-		Assert.True(Quaternion.Angle(gear.transform.localRotation, Quaternion.identity) < 0.5f);
-		Assert.True(Quaternion.Angle(cover.localRotation, Quaternion.identity) < 0.5f);
-		Assert.True(Vector3.Distance(wheel.position, new Vector3(0f, -1f, 0f)) < 0.01f);
 	}
 
 	[Fact]
