@@ -17,6 +17,5 @@ public class UITexture : UIWidget
 				mMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
 			return mMaterial;
 		}
-		set { mMaterial = value; }
 	}
 }

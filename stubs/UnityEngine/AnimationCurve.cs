@@ -10,9 +10,6 @@ namespace UnityEngine {
 		public float outTangent;
 		public int tangentMode;
 
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) {
-		}
-
 		public Keyframe(float time, float value, float inTangent, float outTangent) {
 			this.time = time;
 			this.value = value;
@@ -36,16 +33,11 @@ namespace UnityEngine {
 		}
 
 		public Keyframe[] keys {
-			get { return m_Keys.ToArray(); }
 			set {
 				m_Keys = new List<Keyframe>(value ?? new Keyframe[0]);
 				m_Keys.Sort((a, b) => a.time.CompareTo(b.time));
 			}
 		}
-
-		public int length { get { return m_Keys.Count; } }
-
-		public Keyframe this[int index] { get { return m_Keys[index]; } }
 
 		// Returns the new key's index, or -1 when a key already sits at that time.
 		public int AddKey(Keyframe key) {
@@ -54,24 +46,6 @@ namespace UnityEngine {
 			if (i < m_Keys.Count && m_Keys[i].time == key.time) return -1;
 			m_Keys.Insert(i, key);
 			return i;
-		}
-
-		// The new key gets a smooth tangent: the slope between its neighbours, flat at the ends.
-		public int AddKey(float time, float value) {
-			int i = AddKey(new Keyframe(time, value));
-			if (i > 0 && i < m_Keys.Count - 1) {
-				Keyframe prev = m_Keys[i - 1], next = m_Keys[i + 1], k = m_Keys[i];
-				k.inTangent = k.outTangent = (next.value - prev.value) / (next.time - prev.time);
-				m_Keys[i] = k;
-			}
-			return i;
-		}
-
-		public void RemoveKey(int index) { m_Keys.RemoveAt(index); }
-
-		public int MoveKey(int index, Keyframe key) {
-			m_Keys.RemoveAt(index);
-			return AddKey(key);
 		}
 
 		public float Evaluate(float time) {

@@ -13,31 +13,15 @@ namespace UnityEngine {
 		public GameObject gameObject { get { return _gameObject; } }
 		public Transform transform { get { return _gameObject.transform; } }
 		public override string name { get { return _gameObject.name; } set { _gameObject.name = value; } }
-		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
-		public bool CompareTag(string t) { return _gameObject.tag == t; }
 
 		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return _gameObject.GetComponent(type); }
-		public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type type) { return _gameObject.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
-
-		public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { _gameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _gameObject.BroadcastMessage(methodName, value, options); }
 
 		public Rigidbody rigidbody { get { return _gameObject.rigidbody; } }
 		public Collider collider { get { return _gameObject.collider; } }
-		public Renderer renderer { get { return _gameObject.renderer; } }
 		public AudioSource audio { get { return _gameObject.audio; } }
-		public Light light { get { return _gameObject.light; } }
 		public Camera camera { get { return _gameObject.camera; } }
-		public ParticleEmitter particleEmitter { get { return _gameObject.particleEmitter; } }
-		public ParticleSystem particleSystem { get { return _gameObject.particleSystem; } }
 		public GUIText guiText { get { return _gameObject.GetComponent<GUIText>(); } }
 	}
 
@@ -60,17 +44,7 @@ namespace UnityEngine {
 	}
 
 	public class MonoBehaviour : Behaviour {
-		public bool useGUILayout = true;
-
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public Coroutine StartCoroutine(string methodName) {
-			return StartCoroutine((IEnumerator)Engine.Invoke(this, methodName, null));
-		}
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.StopCoroutines(this, routine.routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable {
@@ -104,8 +78,6 @@ namespace UnityEngine {
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-		public bool IsChildOf(Transform t) { return this == t || (_parent != null && _parent.IsChildOf(t)); }
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
 
 		/// <summary>Finds a direct child by name, or a descendant by a path of names separated by '/'.</summary>
 		public Transform Find(string name) {
@@ -130,38 +102,31 @@ namespace UnityEngine {
 			get { return _parent == null ? localRotation : _parent.rotation * localRotation; }
 			set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
-		public Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } }
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p) {
 			Vector3 q = localPosition + localRotation * Vector3.Scale(localScale, p);
 			return _parent == null ? q : _parent.TransformPoint(q);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p) {
 			Vector3 q = _parent == null ? p : _parent.InverseTransformPoint(p);
 			q = Quaternion.Inverse(localRotation) * (q - localPosition);
 			return new Vector3(Div(q.x, localScale.x), Div(q.y, localScale.y), Div(q.z, localScale.z));
 		}
-		public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
 		private static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-		public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle) {
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp) {
 			Vector3 dir = worldPosition - position;

@@ -12,7 +12,6 @@ namespace UnityEngine {
 		internal static bool inFixedStep;
 		private static float _timeScale = 1f;
 
-		public static float time { get { return inFixedStep ? (float)fixedTimeD : (float)timeD; } }
 		public static float fixedTime { get { return (float)fixedTimeD; } }
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : Engine.frameTime * _timeScale; } }
 		public static float fixedDeltaTime = 0.02f;
@@ -55,11 +54,6 @@ namespace UnityEngine {
 
 		public static void RegisterScene(int index, string name, Action builder) {
 			_scenes[index] = new KeyValuePair<string, Action>(name, builder);
-		}
-
-		internal static int SceneIndex(string name) {
-			foreach (var s in _scenes) if (s.Value.Key == name) return s.Key;
-			throw new ArgumentException("Scene '" + name + "' is not registered");
 		}
 
 		internal static void QueueLoad(int index, bool additive) { _loadQueue.Add(new KeyValuePair<int, bool>(index, additive)); }
@@ -274,15 +268,6 @@ namespace UnityEngine {
 			_coroutines.Add(c);
 			Step(c);
 			return c;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine) {
-			foreach (Coroutine c in _coroutines.ToArray()) {
-				if (c.owner == owner && (routine == null || c.routine == routine)) {
-					c.finished = true;
-					_coroutines.Remove(c);
-				}
-			}
 		}
 
 		private static void Step(Coroutine c) {

@@ -16,42 +16,10 @@ namespace UnityEngine {
 			m_Height = height;
 		}
 
-		public static Rect MinMaxRect(float left, float top, float right, float bottom) {
-			return new Rect(left, top, right - left, bottom - top);
-		}
-
-		public float x { get { return m_X; } set { m_X = value; } }
-		public float y { get { return m_Y; } set { m_Y = value; } }
-		public float width { get { return m_Width; } set { m_Width = value; } }
-		public float height { get { return m_Height; } set { m_Height = value; } }
-
-		// Setting a side moves only that side.
-		public float xMin { get { return m_X; } set { float max = xMax; m_X = value; m_Width = max - value; } }
-		public float yMin { get { return m_Y; } set { float max = yMax; m_Y = value; m_Height = max - value; } }
-		public float xMax { get { return m_X + m_Width; } set { m_Width = value - m_X; } }
-		public float yMax { get { return m_Y + m_Height; } set { m_Height = value - m_Y; } }
-
-		public Vector2 center {
-			get { return new Vector2(m_X + m_Width / 2f, m_Y + m_Height / 2f); }
-			set {
-				m_X = value.x - m_Width / 2f;
-				m_Y = value.y - m_Height / 2f;
-			}
-		}
-
-		public void Set(float left, float top, float width, float height) {
-			this = new Rect(left, top, width, height);
-		}
-
-		public bool Contains(Vector2 point) {
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public bool Contains(Vector3 point) { return Contains(new Vector2(point.x, point.y)); }
-
-		public bool Overlaps(Rect other) {
-			return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-		}
+		public float x { get { return m_X; } }
+		public float y { get { return m_Y; } }
+		public float width { get { return m_Width; } }
+		public float height { get { return m_Height; } }
 
 		public static bool operator ==(Rect a, Rect b) {
 			return a.m_X == b.m_X && a.m_Y == b.m_Y && a.m_Width == b.m_Width && a.m_Height == b.m_Height;
@@ -80,11 +48,11 @@ namespace UnityEngine {
 			m_Extents = size * 0.5f;
 		}
 
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
-		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
-		public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax(value, max); } }
-		public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax(min, value); } }
+		public Vector3 center { get { return m_Center; } }
+		public Vector3 extents { get { return m_Extents; } }
+		public Vector3 size { get { return m_Extents * 2f; } }
+		public Vector3 min { get { return m_Center - m_Extents; } }
+		public Vector3 max { get { return m_Center + m_Extents; } }
 
 		public void SetMinMax(Vector3 min, Vector3 max) {
 			m_Extents = (max - min) * 0.5f;
@@ -98,22 +66,9 @@ namespace UnityEngine {
 
 		public void Encapsulate(Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }
 
-		public void Encapsulate(Bounds bounds) {
-			Encapsulate(bounds.min);
-			Encapsulate(bounds.max);
-		}
-
-		public void Expand(float amount) { m_Extents += new Vector3(amount, amount, amount) * 0.5f; }
-		public void Expand(Vector3 amount) { m_Extents += amount * 0.5f; }
-
 		public bool Intersects(Bounds bounds) {
 			Vector3 aMin = min, aMax = max, bMin = bounds.min, bMax = bounds.max;
 			return aMin.x <= bMax.x && aMax.x >= bMin.x && aMin.y <= bMax.y && aMax.y >= bMin.y && aMin.z <= bMax.z && aMax.z >= bMin.z;
-		}
-
-		public bool IntersectRay(Ray ray) {
-			float distance;
-			return IntersectRay(ray, out distance);
 		}
 
 		// Slab method; distance is where the ray enters the box (negative when it starts inside).
@@ -146,9 +101,6 @@ namespace UnityEngine {
 			return true;
 		}
 
-		public static bool operator ==(Bounds a, Bounds b) { return a.m_Center == b.m_Center && a.m_Extents == b.m_Extents; }
-		public static bool operator !=(Bounds a, Bounds b) { return !(a == b); }
-
 		public override bool Equals(object other) {
 			if (!(other is Bounds)) return false;
 			Bounds b = (Bounds)other;
@@ -171,8 +123,8 @@ namespace UnityEngine {
 			m_Direction = direction.normalized;
 		}
 
-		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
-		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
+		public Vector3 origin { get { return m_Origin; } }
+		public Vector3 direction { get { return m_Direction; } }
 
 		public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
 
@@ -185,8 +137,6 @@ namespace UnityEngine {
 		public float distance;
 		public Collider collider;
 		public Transform transform;
-
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public struct LayerMask {
@@ -194,33 +144,12 @@ namespace UnityEngine {
 
 		static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
 
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
-
 		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 
 		public static implicit operator LayerMask(int intVal) {
 			LayerMask m;
 			m.m_Mask = intVal;
 			return m;
-		}
-
-		public static string LayerToName(int layer) {
-			if (layer < 0 || layer >= s_Names.Length) return "";
-			return s_Names[layer];
-		}
-
-		public static int NameToLayer(string layerName) {
-			if (string.IsNullOrEmpty(layerName)) return -1;
-			return Array.IndexOf(s_Names, layerName);
-		}
-
-		public static int GetMask(params string[] layerNames) {
-			int mask = 0;
-			foreach (string name in layerNames) {
-				int layer = NameToLayer(name);
-				if (layer >= 0) mask |= 1 << layer;
-			}
-			return mask;
 		}
 	}
 }

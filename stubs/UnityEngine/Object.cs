@@ -23,35 +23,11 @@ namespace UnityEngine {
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Object other ? this == other : o == null && IsNull(this); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-		public int GetInstanceID() { return GetHashCode(); }
-
-		internal object CloneShallow() { return MemberwiseClone(); }
 
 		public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-		public static void DontDestroyOnLoad(Object obj) {
-			GameObject go = obj is Component c ? c.gameObject : obj as GameObject;
-			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
-		}
 
 		public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-			Object copy = Engine.Instantiate(original, false);
-			GameObject go = copy is Component c ? c.gameObject : copy as GameObject;
-			if (go != null) {
-				go.transform.position = position;
-				go.transform.rotation = rotation;
-			}
-			Engine.Awaken(go);
-			return copy;
-		}
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object FindObjectOfType(Type type) {
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
-		}
 		public static Object[] FindObjectsOfType(Type type) {
 			List<Object> result = new List<Object>();
 			foreach (GameObject go in Engine.AllObjects()) {
@@ -72,7 +48,6 @@ namespace UnityEngine {
 
 		public string tag = "Untagged";
 		public int layer;
-		public bool isStatic;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] types) {
@@ -90,7 +65,6 @@ namespace UnityEngine {
 		public bool activeInHierarchy {
 			get { return activeSelfFlag && !destroyed && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); }
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value) {
 			if (activeSelfFlag == value) return;
@@ -100,8 +74,6 @@ namespace UnityEngine {
 			if (!was && now) Engine.Awaken(this);
 			else if (was && !now) Engine.Deactivate(this);
 		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type) {
@@ -136,10 +108,6 @@ namespace UnityEngine {
 			T[] all = GetComponentsInChildren<T>();
 			return all.Length > 0 ? all[0] : default(T);
 		}
-		public Component GetComponentInChildren(Type type) {
-			foreach (Component c in GetComponentsInChildren<Component>()) if (type.IsInstanceOfType(c)) return c;
-			return null;
-		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) {
 			List<T> list = new List<T>();
@@ -153,8 +121,6 @@ namespace UnityEngine {
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
 			if (!activeInHierarchy) return;
 			bool received = false;
@@ -165,19 +131,12 @@ namespace UnityEngine {
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 			}
 		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-			SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform child in transform.children.ToArray()) child.gameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		/// <summary>Finds an active object by name, or by a path of names separated by '/'.</summary>
 		public static GameObject Find(string name) {
@@ -191,11 +150,6 @@ namespace UnityEngine {
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) {
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) {
 			List<GameObject> list = new List<GameObject>();
 			foreach (GameObject go in Engine.AllObjects()) if (go.activeInHierarchy && go.tag == tag) list.Add(go);

@@ -32,14 +32,10 @@ namespace UnityEngine {
 			set { _inertiaTensor = value; }
 		}
 
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
 
 		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
 
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 		public void AddForce(Vector3 force, ForceMode mode) {
 			switch (mode) {
 			case ForceMode.Force: _force += force; break;
@@ -48,9 +44,6 @@ namespace UnityEngine {
 			case ForceMode.VelocityChange: velocity += force; break;
 			}
 		}
-		public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force)); }
-		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
-		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
 		public void AddTorque(Vector3 torque, ForceMode mode) {
 			if (mode == ForceMode.Force || mode == ForceMode.Acceleration) {
 				_torque += mode == ForceMode.Force ? torque : torque * mass;
@@ -58,8 +51,6 @@ namespace UnityEngine {
 				angularVelocity += mode == ForceMode.Impulse ? ApplyInverseInertia(torque) : torque;
 			}
 		}
-		public void AddRelativeTorque(Vector3 torque) { AddTorque(transform.TransformDirection(torque)); }
-		public void AddRelativeTorque(Vector3 torque, ForceMode mode) { AddTorque(transform.TransformDirection(torque), mode); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForceAtPosition(force, position, ForceMode.Force); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) {
 			AddForce(force, mode);
@@ -120,7 +111,6 @@ namespace UnityEngine {
 	public class Collider : Component {
 		public bool enabled = true;
 		public bool isTrigger;
-		public Material material;
 
 		public Rigidbody attachedRigidbody {
 			get {
@@ -170,29 +160,8 @@ namespace UnityEngine {
 		internal override Vector3 LocalSize() { return size; }
 	}
 
-	public class SphereCollider : Collider {
-		public Vector3 center;
-		public float radius = 0.5f;
-		internal override Vector3 LocalCenter() { return center; }
-		internal override Vector3 LocalSize() { return Vector3.one * radius * 2f; }
-	}
-
-	public class CapsuleCollider : Collider {
-		public Vector3 center;
-		public float radius = 0.5f;
-		public float height = 2f;
-		internal override Vector3 LocalCenter() { return center; }
-		internal override Vector3 LocalSize() { return new Vector3(radius * 2f, height, radius * 2f); }
-	}
-
-	/// <summary>A mesh collider without a mesh: a box of the given size.</summary>
-	public class MeshCollider : BoxCollider {
-		public bool convex;
-	}
-
 	public static class Physics {
 		public const int DefaultRaycastLayers = ~(1 << 2);
-		public const int AllLayers = ~0;
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
 		private static readonly HashSet<KeyValuePair<Collider, Collider>> _touching = new HashSet<KeyValuePair<Collider, Collider>>();
@@ -217,23 +186,11 @@ namespace UnityEngine {
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
 			return hits.ToArray();
 		}
-		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) {
-			return RaycastAll(ray.origin, ray.direction, distance, layerMask);
-		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) {
 			RaycastHit[] hits = RaycastAll(origin, direction, distance, layerMask);
 			hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
 			return hits.Length > 0;
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) {
-			return RaycastAll(origin, direction, distance, layerMask).Length > 0;
-		}
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) {
-			return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask);
-		}
-		public static bool Raycast(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) {
-			return Raycast(ray.origin, ray.direction, distance, layerMask);
 		}
 
 		internal static void Reset() { _touching.Clear(); }

@@ -13,14 +13,11 @@ namespace UnityEngine {
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; }
-		public static bool isPlaying { get { return true; } }
 		public static bool quitRequested;
 		public static string lastOpenedUrl;
 
 		public static void LoadLevel(int index) { Engine.QueueLoad(index, false); }
-		public static void LoadLevel(string name) { Engine.QueueLoad(Engine.SceneIndex(name), false); }
 		public static void LoadLevelAdditive(int index) { Engine.QueueLoad(index, true); }
-		public static void LoadLevelAdditive(string name) { Engine.QueueLoad(Engine.SceneIndex(name), true); }
 		public static void OpenURL(string url) {
 			lastOpenedUrl = url;
 			Debug.Log("Application > open URL " + url);
@@ -98,9 +95,7 @@ namespace UnityEngine {
 		public static int GetInt(string key) { return Get(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
 		public static float GetFloat(string key) { return Get(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
 		public static string GetString(string key) { return Get(key, ""); }
-		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static bool HasKey(string key) { return Values().ContainsKey(key); }
 	}
 
@@ -134,23 +129,19 @@ namespace UnityEngine {
 			}
 			return null;
 		}
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 	}
 
 	public static class Debug {
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception e) {
 			string[] stack = (e.StackTrace ?? "").Split('\n');
 			Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + " " + stack[0].Trim());
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Stationary }
 
 	public struct Touch {
 		public int fingerId;
@@ -168,7 +159,6 @@ namespace UnityEngine {
 		private static readonly List<Touch> _touches = new List<Touch>();
 		public static Vector3 mousePosition;
 		public static Vector3 acceleration = new Vector3(0f, 0f, -1f);
-		public static bool multiTouchEnabled = true;
 
 		public static void SetKey(KeyCode key, bool pressed) {
 			if (pressed && _held.Add(key)) _down.Add(key);
@@ -179,7 +169,6 @@ namespace UnityEngine {
 
 		public static bool GetKey(KeyCode key) { return _held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return _down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return _up.Contains(key); }
 		public static bool GetMouseButton(int button) { return _held.Contains(KeyCode.Mouse0 + button); }
 		public static float GetAxis(string axisName) { return _axes.TryGetValue(axisName, out float v) ? v : 0f; }
 		public static int touchCount { get { return _touches.Count; } }

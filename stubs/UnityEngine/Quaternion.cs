@@ -18,35 +18,7 @@ namespace UnityEngine {
 			this.w = w;
 		}
 
-		public float this[int index] {
-			get {
-				switch (index) {
-					case 0: return x;
-					case 1: return y;
-					case 2: return z;
-					case 3: return w;
-					default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-				}
-			}
-			set {
-				switch (index) {
-					case 0: x = value; break;
-					case 1: y = value; break;
-					case 2: z = value; break;
-					case 3: w = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-				}
-			}
-		}
-
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-		public void Set(float newX, float newY, float newZ, float newW) {
-			x = newX;
-			y = newY;
-			z = newZ;
-			w = newW;
-		}
 
 		// Angles in degrees, each in 0..360, such that Euler(eulerAngles) gives this rotation back.
 		public Vector3 eulerAngles {
@@ -75,7 +47,6 @@ namespace UnityEngine {
 				}
 				return new Vector3(WrapDegrees(ax), WrapDegrees(ay), WrapDegrees(az));
 			}
-			set { this = Euler(value); }
 		}
 
 		static float WrapDegrees(double radians) {
@@ -183,30 +154,6 @@ namespace UnityEngine {
 			return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
 		}
 
-		static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t) {
-			a = Normalize(a);
-			b = Normalize(b);
-			double d = Dot(a, b);
-			if (d < 0) {
-				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-				d = -d;
-			}
-			if (d > 0.9995) {
-				return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
-			}
-			double theta = Math.Acos(d);
-			double sin = Math.Sin(theta);
-			float wa = (float)(Math.Sin((1 - t) * theta) / sin);
-			float wb = (float)(Math.Sin(t * theta) / sin);
-			return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-		}
-
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta) {
-			float angle = Angle(from, to);
-			if (angle == 0f) return to;
-			return SlerpUnclamped(from, to, Mathf.Min(1f, maxDegreesDelta / angle));
-		}
-
 		public static Quaternion operator *(Quaternion a, Quaternion b) {
 			return new Quaternion(
 				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -221,9 +168,6 @@ namespace UnityEngine {
 			Vector3 t = 2f * Vector3.Cross(u, point);
 			return point + rotation.w * t + Vector3.Cross(u, t);
 		}
-
-		public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 1f - kEpsilon; }
-		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
 
 		public override bool Equals(object other) {
 			if (!(other is Quaternion)) return false;

@@ -5,17 +5,11 @@ namespace UnityEngine {
 		static System.Random s_Rng = new System.Random(s_Seed);
 
 		public static int seed {
-			get { return s_Seed; }
 			set {
 				s_Seed = value;
 				s_Rng = new System.Random(value);
 			}
 		}
-
-		// 0..1, both ends included.
-		public static float value { get { return (float)(s_Rng.Next(0x1000000 + 1) / (double)0x1000000); } }
-
-		public static float Range(float min, float max) { return min + (max - min) * value; }
 
 		// min included, max excluded; min when the two are equal.
 		public static int Range(int min, int max) {
