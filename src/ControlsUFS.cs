@@ -65,13 +65,13 @@ public class ControlsUFS : MonoBehaviour
 				// Steering input from -1 to 1 is mapped onto a range. A value of 0 gives the
 				// midpoint.
 				aileronOutput = ((steeringInput + 1) / 2.0f) * 
-									(player.rudderRange.max - player.rudderRange.min) + 
-									 player.rudderRange.min;
+									(player.aileronRange.max - player.aileronRange.min) + 
+									 player.aileronRange.min;
 				rudderOutput = 0.0f;
 			} else {
 				rudderOutput = ((steeringInput + 1) / 2.0f) * 
-								(player.aileronRange.max - player.aileronRange.min) + 
-								 player.aileronRange.min;
+								(player.rudderRange.max - player.rudderRange.min) + 
+								 player.rudderRange.min;
 				aileronOutput = 0.0f;
 			}
 

@@ -8,9 +8,7 @@ public class FlyThroughTask : TaskBase {
 	public FlyThroughTask(string targetType) : base()
 	{
 		_targetDef = GameRoot.World.PickTarget(targetType);
-		target = _targetDef.transform.position;
 
-		// Both assignments read the same position.
 		if (_targetDef != null)
 		{
 			target = _targetDef.transform.position;

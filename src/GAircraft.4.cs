@@ -734,7 +734,7 @@ public partial class GAircraft : MonoBehaviour
 				// up, resisting tilt. The transform rotation is set directly, outside the physics
 				// forces, and regardless of simulationForcesActive.
 				this.tmp_q = Quaternion.FromToRotation(this.surfacedrives[i].gameObject.transform.up, this.surfacedrives[i].rotorGyroscopicLastUp * this.surfacedrives[i].rotorGyroscopicCoefficient + this.surfacedrives[i].gameObject.transform.up * (1f - this.surfacedrives[i].rotorGyroscopicCoefficient));
-				base.gameObject.transform.rotation = base.gameObject.transform.rotation * this.tmp_q;
+				base.gameObject.transform.rotation = this.tmp_q * base.gameObject.transform.rotation;
 				// Must be stored after the rotation so the next step compares against this step's
 				// result.
 				this.surfacedrives[i].rotorGyroscopicLastUp = this.surfacedrives[i].gameObject.transform.up;
@@ -1359,7 +1359,7 @@ public partial class GAircraft : MonoBehaviour
 				// Same blade-mass fraction, and the same direct rotation of the body.
 				this.labeled_surfacedrives[j].rotorGyroscopicCoefficient = this.labeled_surfacedrives[j].bladeMass * (float)this.labeled_surfacedrives[j].bladeNumber / (this.labeled_surfacedrives[j].bladeMass * (float)this.labeled_surfacedrives[j].bladeNumber + base.gameObject.rigidbody.mass);
 				this.tmp_q = Quaternion.FromToRotation(this.labeled_surfacedrives[j].gameObject.transform.up, this.labeled_surfacedrives[j].rotorGyroscopicLastUp * this.labeled_surfacedrives[j].rotorGyroscopicCoefficient + this.labeled_surfacedrives[j].gameObject.transform.up * (1f - this.labeled_surfacedrives[j].rotorGyroscopicCoefficient));
-				base.gameObject.transform.rotation = base.gameObject.transform.rotation * this.tmp_q;
+				base.gameObject.transform.rotation = this.tmp_q * base.gameObject.transform.rotation;
 				this.labeled_surfacedrives[j].rotorGyroscopicLastUp = this.labeled_surfacedrives[j].gameObject.transform.up;
 				break;
 			case GDrive.TDriveType.tailrotor:

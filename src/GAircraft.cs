@@ -512,10 +512,10 @@ public partial class GAircraft : MonoBehaviour {
     public float kineticsAngularVelocityLimit = 2.0f;
     public float kineticsAngularVelocityFilter = 1.0f;
     /// <summary>
-    /// -24 as a bit mask includes every layer except layers 3 and 4. It is used by the
+    /// -25 as a bit mask includes every layer except layers 3 and 4. It is used by the
     /// ground-effect probe.
     /// </summary>
-    public LayerMask kineticsGroundEffectLayermask = -24;
+    public LayerMask kineticsGroundEffectLayermask = -25;
     public float kineticsGroundEffectProbeMinDistance = 0.01f;
     public float kineticsGroundEffectProbeMaxDistance = 20f;
     public float kineticsGroundEffectMaxValue = 10.0f;

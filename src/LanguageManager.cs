@@ -111,8 +111,15 @@ public class LanguageManager : MonoBehaviour {
 		ObjectiveData[] objectives = gameDesign.objectives;
 		int objectiveCount = objectives.Length;
 		ObjectiveData result = null;
-		int avoidLockup = 50;
+		// Every pass counts, skipped ones too, so the bound is 50 passes per objective.
+		int avoidLockup = 50 * objectiveCount;
 		while( result == null ) {
+			// failure safety
+			if( avoidLockup-- <= 0 ) {
+				Debug.LogError( "LanguageManager > exceeded lookup iterations, fall back to first objective" );
+				return objectives[ 0 ];
+			}
+			
 			// get one at random
 			int object_id = Random.Range( 0, objectives.Length );
 			result = objectives[ object_id ];
@@ -141,12 +148,6 @@ public class LanguageManager : MonoBehaviour {
 					result = null;
 					break;
 				}
-			}
-			
-			// failure safety
-			if( avoidLockup-- <= 0 ) {
-				Debug.LogError( "LanguageManager > exceeded lookup iterations, fall back to first objective" );
-				return objectives[ 0 ];
 			}
 		}
 		return result;

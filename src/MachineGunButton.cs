@@ -68,7 +68,7 @@ public class MachineGunButton : MonoBehaviour {
 	
 	void OnPress(bool hold)
 	{
-		if (!_enabled) {
+		if (!_enabled && hold) {
 			return;
 		}
 		_hold = hold;

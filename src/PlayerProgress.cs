@@ -48,10 +48,11 @@ public class PlayerProgress
 		if (mission != null) {
 			mission.timer = rank.timer * 60;
 		}
-		// Index 13 is treated as the top rank, and nextRank keeps its previous value there. At
-		// that rank AddExp keeps comparing against the old threshold.
+		// Index 13 is treated as the top rank, and is its own next rank.
 		if (rankIdx != 13) {
 			nextRank = LanguageManager.GetRankByIdx(rankIdx + 1);
+		} else {
+			nextRank = rank;
 		}
 	}
 	

@@ -100,7 +100,7 @@ public class TargetFrame : MonoBehaviour {
 		var posOnScreen = Camera.main.WorldToViewportPoint(targetPosition);
 		
 		// check if position is on screen
-		if (posOnScreen.x < 0 || posOnScreen.y < 0 || posOnScreen.z < 0) {
+		if (posOnScreen.x < 0 || posOnScreen.y < 0 || posOnScreen.x > 1 || posOnScreen.y > 1 || posOnScreen.z < 0) {
 			// Hides the marker only on the change from visible, so the hide work is not repeated
 			// every frame.
 			if (_inViewport) {
@@ -109,7 +109,7 @@ public class TargetFrame : MonoBehaviour {
 			}
 		}
 		
-		if (posOnScreen.x > 0 || posOnScreen.y > 0) {
+		if (posOnScreen.x > 0 && posOnScreen.y > 0 && posOnScreen.x < 1 && posOnScreen.y < 1) {
 			// Marker visuals are restored only when coming back into view.
 			if (posOnScreen.z > 0 && !_inViewport) {
 				OnScreenState();

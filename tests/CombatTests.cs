@@ -22,6 +22,19 @@ public class CombatTests : HostTest {
 		Assert.Equal("Missiles x4", Line(screen, "MissileButtonLabel"));
 		Assert.Equal("Ammo x500", Line(screen, "GunButtonLabel"));
 
+		// A frame hides when its point leaves the screen, and stays hidden.
+		Transform camera = Camera.main.transform;
+		TargetFrame frame = GameRoot.Gui.ShowTargetFrame(camera.position + camera.forward * 500f);
+		frame.SetPrimary();
+		Run("wait 0.1");
+		Assert.True(frame.objectFrame.gameObject.activeSelf);
+		frame.targetPosition = camera.position + camera.forward * 500f - camera.right * 3000f + camera.up * 50f;
+		for (int i = 0; i < 3; i++) {
+			Engine.Frame();
+			Assert.False(frame.objectFrame.gameObject.activeSelf, "frame " + i);
+		}
+		GameRoot.Gui.HideTargetFrame(frame);
+
 		// The truck 2 km ahead has the destroy task's frame; the targeting system marks it too.
 		TakeOff();
 		Transform truck = GameObject.Find("Truck").transform;
@@ -29,7 +42,7 @@ public class CombatTests : HostTest {
 		Assert.Equal(1, Count(screen, "TargetHpLabel: HP: 100 | "));
 		Assert.EndsWith(" km", Line(screen, "TargetDistanceLabel"));
 		Assert.NotNull(GameObject.Find("TargetFrame (Used)"));
-		Run("press SteerRight", "wait 0.8", "release SteerRight");
+		Run("press SteerRight", "wait 1", "release SteerRight");
 		for (int i = 0; i < 60 && Vector3.Distance(GameRoot.Player.position, truck.position) > 650f; i++) Run("wait 0.5");
 		// Within lock range its frame shows the labels too, and a missile hits it off the nose.
 		screen = Run("wait 1", "screen");
@@ -51,6 +64,15 @@ public class CombatTests : HostTest {
 		Assert.True(Vector3.Dot(gun.forward, GameRoot.Player.transform.right) > 0.3f);
 		Assert.Equal("Ammo x422", Line(Run("release TouchPlane", "wait 2", "screen"), "GunButtonLabel"));
 		Assert.True(Quaternion.Angle(gun.localRotation, Quaternion.identity) < 1f);
+		// A hold that empties the gun low over the ground, where the button is off, ends at the
+		// release: the reloaded gun stays quiet.
+		Transform drone = GameRoot.Player.transform;
+		Run("press GunButton", "wait 8");
+		drone.position += Vector3.down * (GameRoot.Player.distanceToGround - 5f);
+		Assert.Equal("Ammo x0", Line(Run("wait 0.5", "screen"), "GunButtonLabel"));
+		Run("release GunButton");
+		drone.position += Vector3.up * 25f;
+		Assert.Equal("Ammo x500", Line(Run("wait 6", "screen"), "GunButtonLabel"));
 		Assert.Empty(Engine.errors);
 	}
 

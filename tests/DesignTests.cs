@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -40,6 +41,12 @@ public class DesignTests : EngineTest {
 			Assert.Equal(2, progress.exp);
 		}
 		Assert.Same(progress.rank, progress.nextRank);
+
+		// Loaded at the top rank, the player stays there whatever the experience.
+		PlayerProgress loaded = PlayerProgress.LoadProgress();
+		Assert.Same(loaded.rank, loaded.nextRank);
+		loaded.AddExp(10);
+		Assert.Equal(13, loaded.rank.idx);
 	}
 
 	[Fact]
@@ -56,6 +63,14 @@ public class DesignTests : EngineTest {
 				Assert.Equal(rank.timer * 60, mission.timer);
 			}
 		}
+		// A rank with no objective within its bound gets the first objective.
+		PlayerRank none = new PlayerRank();
+		none.exp = 0;
+		ObjectiveData picked = null;
+		Thread pick = new Thread(() => picked = LanguageManager.GenerateObjectiveForRank(none, new ObjectiveData[3])) { IsBackground = true };
+		pick.Start();
+		Assert.True(pick.Join(5000), "the generator hangs");
+		Assert.Same(design.objectives[0], picked);
 	}
 
 	[Fact]

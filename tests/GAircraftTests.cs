@@ -125,16 +125,41 @@ public class GAircraftTests : EngineTest {
 
 	[Fact]
 	public void PlaceAtMovesTheBodyWithoutTheCrashCheckFiring() {
-		Build(false, go => Part<GSurface>(go, "wing", Vector3.zero, new Vector3(4f, 0.1f, 1f)));
+		Build(false, go => {
+			Part<GSurface>(go, "wing", Vector3.zero, new Vector3(4f, 0.1f, 1f));
+			// The ground on the default layer, as in the host's GAircraft scene.
+			GameObject ground = new GameObject("ground");
+			ground.transform.position = new Vector3(0f, -0.5f, 0f);
+			ground.AddComponent<BoxCollider>().size = new Vector3(10000f, 1f, 10000f);
+		});
 		plane.crashAcceleration2HoldTime = 0f;
 		plane.rigidbody.velocity = new Vector3(0f, 0f, 20f);
 		Engine.Run(1f);
 		plane.placeAt(new Vector3(500f, 200f, 0f), Vector3.zero);
 		Engine.Frame();
 		Assert.True((plane.transform.position - new Vector3(500f, 200f, 0f)).magnitude < 1f, plane.transform.position.ToString());
+		Assert.InRange(plane.distanceToGround, 199f, 201f);
 		Engine.Run(1f);
 		Assert.False(plane.isCrashed);
 		Assert.True(plane.rigidbody.velocity.magnitude < 40f, plane.rigidbody.velocity.ToString());
+	}
+
+	[Fact]
+	public void RotorTurnsTheBodyBackTowardItsLastAxisWhenYawedAndBanked() {
+		GDrive rotor = null;
+		Build(true, go => {
+			rotor = Part<GDrive>(go, "rotor", new Vector3(0f, 1f, 0f), Vector3.one);
+			rotor.type = GDrive.TDriveType.rotor;
+		});
+		plane.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+		Engine.Frame();
+		// Banked 30 degrees at once, the rotor (blades of 40 of 140 kg) pulls it part of the way back.
+		plane.transform.rotation = Quaternion.Euler(0f, 90f, 30f);
+		Engine.Frame();
+		float tilt = Vector3.Angle(rotor.transform.up, Vector3.up);
+		Assert.InRange(tilt, 15f, 25f);
+		// Its axis, tilted toward +z, swings back in that plane, not sideways.
+		Assert.InRange(rotor.transform.up.x, -0.01f, 0.01f);
 	}
 
 	[Fact]

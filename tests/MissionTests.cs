@@ -59,7 +59,10 @@ public class MissionTests : HostTest {
 
 		Transform arrow = GameObject.Find("RadarArrow").transform, fill = GameObject.Find("AttitudeFill").transform;
 		float arrowBefore = arrow.eulerAngles.z;
+		// In the air the steering spans the aileron range; the rudder's range is for the ground.
+		Drone.rudderRange = new RangeFloat(-0.2f, 0.2f);
 		Run("press SteerRight", "wait 1");
+		Assert.InRange(GameRoot.Controls.aileronOutput, 0.5f, 1f);
 		Assert.True(Drone.GetAIVector().z < -0.1f, "banked right");
 		Assert.NotEqual(0f, fill.eulerAngles.z);
 		Run("release SteerRight", "wait 3");
@@ -126,6 +129,8 @@ public class MissionTests : HostTest {
 	[Fact]
 	public void FlyThroughTheGateThenPhotographTheCampHoldingTheShotButton() {
 		StartMission("DesertStorm", "gate", "photo_camp", "landing");
+		// A location without the requested kind of gate leaves the task without a target.
+		Assert.Equal(Vector3.zero, new FlyThroughTask("Balloon").target);
 		Run("slide ThrottleSlider 1");
 		Place(0f, 60f, 1400f);
 		Run("wait 1");
