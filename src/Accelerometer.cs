@@ -20,9 +20,9 @@ public class Accelerometer
 			// Only z is captured, so pitch becomes zero at the current tilt while roll keeps its
 			// absolute value.
 			offset.z = Input.acceleration.z;
-			lowPassValue = Input.acceleration;
+			lowPassValue = Vector3.Scale(Input.acceleration - offset, Config.ACCELEROMETER_SENSIVITY);
 		} else {
-			offset.z = Input.GetAxis("Pitch");
+			offset.z = -Input.GetAxis("Pitch");
 		}
 			
 		Debug.Log("Accelerometer > calibrate at " + offset.ToString("F3"));

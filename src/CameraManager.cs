@@ -88,7 +88,7 @@ public class CameraManager : MonoBehaviour {
 			// The follow camera restarts 100 units above the spawn point looking straight down,
 			// then LateUpdate moves it behind the player.
 			_currentCamera.transform.position = GameRoot.World.spawnPoint.transform.position + Vector3.up * 100f;
-			_currentCamera.transform.rotation = Quaternion.Euler( Vector3.down * 90f );
+			_currentCamera.transform.rotation = Quaternion.Euler( Vector3.right * 90f );
 			Debug.Log( "CameraManager > reset Follow Camera to " + _currentCamera.transform.position + ", rotation: " + _currentCamera.transform.rotation.eulerAngles );
 		}
 		

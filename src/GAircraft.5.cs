@@ -130,14 +130,14 @@ public partial class GAircraft : MonoBehaviour
 								{
 									kineticsPropwash_internal = labeled_surfacedrives[d].bladeWashSpeed * globalSimulationScale;
 									// The push falls off with the square of the distance from the
-									// rim, normalised by the radius. Example: with radius 2 and a
+									// scaled rim, normalised by the scaled radius. Example: with radius 2 and a
 									// point 1 away, the factor is (2-1)^2/2^2 = 0.25 of the wash
 									// speed times the step. The push is always along the
 									// aircraft's forward axis, not the drive's.
 									surfacetrails[i].linePoints[idx] -=
 										kineticsPropwash_internal * Time.fixedDeltaTime *
-										(labeled_surfacedrives[d].bladeWashRadiusTangent - tmp_v.magnitude) * (labeled_surfacedrives[d].bladeWashRadiusTangent - tmp_v.magnitude) /
-										labeled_surfacedrives[d].bladeWashRadiusTangent / labeled_surfacedrives[d].bladeWashRadiusTangent *
+										(labeled_surfacedrives[d].bladeWashRadiusTangent * globalSimulationScale - tmp_v.magnitude) * (labeled_surfacedrives[d].bladeWashRadiusTangent * globalSimulationScale - tmp_v.magnitude) /
+										(labeled_surfacedrives[d].bladeWashRadiusTangent * globalSimulationScale) / (labeled_surfacedrives[d].bladeWashRadiusTangent * globalSimulationScale) *
 										gameObject.transform.forward;
 								}
 							}
@@ -253,8 +253,8 @@ public partial class GAircraft : MonoBehaviour
 									kineticsPropwash_internal = labeled_surfacedrives[d].bladeWashSpeed * globalSimulationScale;
 									labeled_surfacetrails[i].linePoints[idx] -=
 										kineticsPropwash_internal * Time.fixedDeltaTime *
-										(labeled_surfacedrives[d].bladeWashRadiusTangent - tmp_v.magnitude) * (labeled_surfacedrives[d].bladeWashRadiusTangent - tmp_v.magnitude) /
-										labeled_surfacedrives[d].bladeWashRadiusTangent / labeled_surfacedrives[d].bladeWashRadiusTangent *
+										(labeled_surfacedrives[d].bladeWashRadiusTangent * globalSimulationScale - tmp_v.magnitude) * (labeled_surfacedrives[d].bladeWashRadiusTangent * globalSimulationScale - tmp_v.magnitude) /
+										(labeled_surfacedrives[d].bladeWashRadiusTangent * globalSimulationScale) / (labeled_surfacedrives[d].bladeWashRadiusTangent * globalSimulationScale) *
 										gameObject.transform.forward;
 								}
 							}

@@ -89,13 +89,14 @@ public class MissionManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Does not clear _missionStarted, so LateUpdate keeps evaluating the mission afterwards.
+	/// Clears _missionStarted, so LateUpdate stops evaluating the mission, as on any other end.
 	/// </summary>
 	public void FailMission( MissionFailReason missionFailReason ) {
 		Debug.Log( "MissionManager > mission failed" );
 		GameRoot.ShowHint( Strings.MissionFailedHint );
 		_missionFailed = true;
 		_missionComplete = true;
+		_missionStarted = false;
 		_failReason = missionFailReason;
 	}
 

@@ -430,7 +430,7 @@ public class PlayerUFS : MonoBehaviour {
 
     public Vector3 heading {
         get {
-            return transform.rotation.eulerAngles.normalized;
+            return transform.forward;
         }
     }
 
@@ -509,9 +509,7 @@ public class PlayerUFS : MonoBehaviour {
     }
 
     public void TargetMachineGun(Vector3 viewportTarget) {
-        // Returns only when there is no gun and the plane is airborne; a plane on the ground
-        // without a gun still reaches machineGun.
-        if (!hasMachinegun && !isOnGround) {
+        if (!hasMachinegun) {
             return;
         }
 

@@ -14,12 +14,12 @@ public class PurchaseProductButton : MonoBehaviour
 	void OnEnable() {
 		StoreItem item = GameRoot.Store.FindItemByType(itemType);
 		_itemId = item.itemID;
+		GameRoot.Store.onPurchaseSuccessful += HandleonPurchaseSuccessful;
 		if (item.isBought) {
 			this.gameObject.SetActive(false);
 		} else {
 			this.gameObject.SetActive(true);
 		}
-		GameRoot.Store.onPurchaseSuccessful += HandleonPurchaseSuccessful;
 	}
 	
 	/// <summary>

@@ -21,10 +21,16 @@ public class SettingsPanel : MonoBehaviour {
 		_calibrationPanel.SetActive( Config.USE_ACCELEROMETER );
 		
 		// Handlers are added after the initial states are set, so setting those states does not
-		// trigger OnSwitchUpdated. Each enable adds another subscription.
+		// trigger OnSwitchUpdated. OnDisable removes them again.
 		controlMethod.OnSwitchEvent += OnSwitchUpdated;
 		difficulty.OnSwitchEvent += OnSwitchUpdated;
 		music.OnSwitchEvent += OnSwitchUpdated;
+	}
+	
+	private void OnDisable() {
+		controlMethod.OnSwitchEvent -= OnSwitchUpdated;
+		difficulty.OnSwitchEvent -= OnSwitchUpdated;
+		music.OnSwitchEvent -= OnSwitchUpdated;
 	}
 	
 	/// <summary>

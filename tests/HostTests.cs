@@ -48,7 +48,7 @@ public class HostTests : HostTest {
 			Assert.Equal("Controls: accelerometer", Line(screen, "ControlMethodSwitch_accelerometer"));
 			Assert.Equal("Music: off", Line(screen, "MusicSwitch_music_off"));
 			Assert.False(Config.ARCADE_MODE);
-			Assert.Equal(0.25f, Config.ACCELEROMETER_OFFSET.z);
+			Assert.Equal(-0.25f, Config.ACCELEROMETER_OFFSET.z);
 		} finally {
 			File.Delete(copy);
 		}
