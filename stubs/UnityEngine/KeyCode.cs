@@ -17,7 +17,6 @@ namespace UnityEngine {
 		Alpha8 = 56,
 		Alpha9 = 57,
 		Equals = 61,
-		At = 64,
 		A = 97,
 		B = 98,
 		D = 100,
