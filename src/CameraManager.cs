@@ -153,10 +153,10 @@ public class CameraManager : MonoBehaviour {
 			playerTransform = player.transform;
 			// The camera orbits at 80 degrees per second while being pulled toward 5 units from
 			// the player at 2.5 units per second.
-			_currentCamera.transform.RotateAround( playerTransform.position, Vector3.up, 80 * Time.deltaTime );
-			Vector3 from = ( _currentCamera.transform.position - playerTransform.position ).normalized * 5f + playerTransform.position;
+			_currentCamera.transform.RotateAround( playerTransform.position, Vector3.up, Config.CinematicCameraSpeed * Time.deltaTime );
+			Vector3 from = ( _currentCamera.transform.position - playerTransform.position ).normalized * Config.CinematicDistance + playerTransform.position;
 			
-			_currentCamera.transform.position = Vector3.MoveTowards( _currentCamera.transform.position, from, Time.deltaTime * 2.5f );
+			_currentCamera.transform.position = Vector3.MoveTowards( _currentCamera.transform.position, from, Time.deltaTime * Config.CinematicCameraRadiusSpeed );
 			_currentCamera.transform.LookAt( playerTransform.position );
 			break;
 		}

@@ -327,7 +327,7 @@ public partial class GAircraft : MonoBehaviour
 				float _rightFactor = (this.surfacedrives[i].basicRotorProjectedVelocityRightOffset + _projectedShare) * _powered;
 				// Damping against vertical airflow: -π * mult * L² * kdrag * y|y|. The y|y| form
 				// keeps the sign, so the force always opposes the flow along the rotor's up.
-				float _dumperForce = -3.14159274f * this.surfacedrives[i].dumperForceMultiplier * this.surfacedrives[i].bladeLength * this.surfacedrives[i].bladeLength * this.kdrag * this.tmp_y * Mathf.Abs(this.tmp_y) * _powered;
+				float _dumperForce = -Mathf.PI * this.surfacedrives[i].dumperForceMultiplier * this.surfacedrives[i].bladeLength * this.surfacedrives[i].bladeLength * this.kdrag * this.tmp_y * Mathf.Abs(this.tmp_y) * _powered;
 				// Only flow going down in world y is amplified by the ground-effect factor, which
 				// stiffens descent near the ground.
 				if (this.tmp_v.y < 0f)
@@ -577,7 +577,7 @@ public partial class GAircraft : MonoBehaviour
 				this.prop_v = this.surfacedrives[i].drive_rpm * this.surfacedrives[i].bladeLength * 0.0523598762f;
 				// π/2 minus blade yaw in radians, so cos gives sin(yaw): the share of blade speed
 				// that acts along the axis.
-				this.prop_a = 1.57079637f - this.surfacedrives[i].bladeAngleYaw * 0.0174532924f;
+				this.prop_a = 1.57079637f - this.surfacedrives[i].bladeAngleYaw * Mathf.Deg2Rad;
 				this.prop_vn = this.prop_v * Mathf.Cos(this.prop_a);
 				this.prop_vnd = Vector3.Dot(this.rigidbodyVelocity + this.neg_windspeed, base.gameObject.transform.forward);
 				// Forward airspeed reduces effective inflow only while it is below the blade's
@@ -594,7 +594,7 @@ public partial class GAircraft : MonoBehaviour
 				// Blade area is length times mean width. Output = cos(pitch) * area * shape *
 				// kdrag * blades * v², which is never negative for a propeller.
 				this.prop_s = 0.5f * this.surfacedrives[i].bladeLength * (this.surfacedrives[i].bladeWidthMin + this.surfacedrives[i].bladeWidthMax);
-				this.prop_o = Mathf.Cos(this.surfacedrives[i].bladeAnglePitch * 0.0174532924f) * this.prop_s * this.surfacedrives[i].bladeShapeCoefficient * this.kdrag * (float)this.surfacedrives[i].bladeNumber;
+				this.prop_o = Mathf.Cos(this.surfacedrives[i].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.surfacedrives[i].bladeShapeCoefficient * this.kdrag * (float)this.surfacedrives[i].bladeNumber;
 				this.surfacedrives[i].drive_output = this.prop_o * this.prop_vnd * this.prop_vnd;
 				// bladeWashSpeed carries the inflow speed. Rotor and tail rotor set it to 0.
 				this.surfacedrives[i].bladeWashSpeed = this.prop_vnd;
@@ -616,16 +616,16 @@ public partial class GAircraft : MonoBehaviour
 				// Four quarter angles. Collective is centred at 0.5 plus a bias; forward cyclic
 				// adds at the front and subtracts at the back, side cyclic adds at the left and
 				// subtracts at the right.
-				this.prop_a = 1.57079637f - this.surfacedrives[i].bladeAngleYaw * ((_throttle - 0.5f + this.surfacedrives[i].rotorCollectiveBias) * this.surfacedrives[i].rotorCollectiveCoefficient + (_forward_throttle - 0.5f) * this.surfacedrives[i].rotorCyclicForwardCoefficient) * 0.0174532924f;
-				this.prop_a_b = 1.57079637f - this.surfacedrives[i].bladeAngleYaw * ((_throttle - 0.5f + this.surfacedrives[i].rotorCollectiveBias) * this.surfacedrives[i].rotorCollectiveCoefficient - (_forward_throttle - 0.5f) * this.surfacedrives[i].rotorCyclicForwardCoefficient) * 0.0174532924f;
-				this.prop_a_l = 1.57079637f - this.surfacedrives[i].bladeAngleYaw * ((_throttle - 0.5f + this.surfacedrives[i].rotorCollectiveBias) * this.surfacedrives[i].rotorCollectiveCoefficient + (_side_throttle - 0.5f) * this.surfacedrives[i].rotorCyclicSideCoefficient) * 0.0174532924f;
-				this.prop_a_r = 1.57079637f - this.surfacedrives[i].bladeAngleYaw * ((_throttle - 0.5f + this.surfacedrives[i].rotorCollectiveBias) * this.surfacedrives[i].rotorCollectiveCoefficient - (_side_throttle - 0.5f) * this.surfacedrives[i].rotorCyclicSideCoefficient) * 0.0174532924f;
+				this.prop_a = 1.57079637f - this.surfacedrives[i].bladeAngleYaw * ((_throttle - 0.5f + this.surfacedrives[i].rotorCollectiveBias) * this.surfacedrives[i].rotorCollectiveCoefficient + (_forward_throttle - 0.5f) * this.surfacedrives[i].rotorCyclicForwardCoefficient) * Mathf.Deg2Rad;
+				this.prop_a_b = 1.57079637f - this.surfacedrives[i].bladeAngleYaw * ((_throttle - 0.5f + this.surfacedrives[i].rotorCollectiveBias) * this.surfacedrives[i].rotorCollectiveCoefficient - (_forward_throttle - 0.5f) * this.surfacedrives[i].rotorCyclicForwardCoefficient) * Mathf.Deg2Rad;
+				this.prop_a_l = 1.57079637f - this.surfacedrives[i].bladeAngleYaw * ((_throttle - 0.5f + this.surfacedrives[i].rotorCollectiveBias) * this.surfacedrives[i].rotorCollectiveCoefficient + (_side_throttle - 0.5f) * this.surfacedrives[i].rotorCyclicSideCoefficient) * Mathf.Deg2Rad;
+				this.prop_a_r = 1.57079637f - this.surfacedrives[i].bladeAngleYaw * ((_throttle - 0.5f + this.surfacedrives[i].rotorCollectiveBias) * this.surfacedrives[i].rotorCollectiveCoefficient - (_side_throttle - 0.5f) * this.surfacedrives[i].rotorCyclicSideCoefficient) * Mathf.Deg2Rad;
 				// Total output uses the cosine of the mean of the four angles. The per-quarter
 				// forces below use each angle's own cosine.
 				this.prop_vn = this.prop_v * Mathf.Cos((this.prop_a + this.prop_a_l + this.prop_a_r + this.prop_a_b) / 4f);
 				this.prop_vnd = this.prop_vn;
 				this.prop_s = 0.5f * this.surfacedrives[i].bladeLength * (this.surfacedrives[i].bladeWidthMin + this.surfacedrives[i].bladeWidthMax);
-				this.prop_o = Mathf.Cos(this.surfacedrives[i].bladeAnglePitch * 0.0174532924f) * this.prop_s * this.surfacedrives[i].bladeShapeCoefficient * this.kdrag * (float)this.surfacedrives[i].bladeNumber;
+				this.prop_o = Mathf.Cos(this.surfacedrives[i].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.surfacedrives[i].bladeShapeCoefficient * this.kdrag * (float)this.surfacedrives[i].bladeNumber;
 				// v|v| keeps the sign, so negative blade angle gives downward thrust.
 				this.surfacedrives[i].drive_output = this.prop_o * this.prop_vnd * Mathf.Abs(this.prop_vnd);
 				// Adds this rotor's axial speed divided by its height above ground to the
@@ -640,11 +640,11 @@ public partial class GAircraft : MonoBehaviour
 				this.prop_v = this.surfacedrives[i].drive_rpm * this.surfacedrives[i].bladeLength * 0.0523598762f;
 				// Tail rotor pitch is centred at 0.5. An input below 0.5 gives positive thrust
 				// along right, above gives negative.
-				this.prop_a = 1.57079637f - this.surfacedrives[i].bladeAngleYaw * (0.5f - _throttle) * 0.0174532924f;
+				this.prop_a = 1.57079637f - this.surfacedrives[i].bladeAngleYaw * (0.5f - _throttle) * Mathf.Deg2Rad;
 				this.prop_vn = this.prop_v * Mathf.Cos(this.prop_a);
 				this.prop_vnd = this.prop_vn;
 				this.prop_s = 0.5f * this.surfacedrives[i].bladeLength * (this.surfacedrives[i].bladeWidthMin + this.surfacedrives[i].bladeWidthMax);
-				this.prop_o = Mathf.Cos(this.surfacedrives[i].bladeAnglePitch * 0.0174532924f) * this.prop_s * this.surfacedrives[i].bladeShapeCoefficient * this.kdrag * (float)this.surfacedrives[i].bladeNumber;
+				this.prop_o = Mathf.Cos(this.surfacedrives[i].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.surfacedrives[i].bladeShapeCoefficient * this.kdrag * (float)this.surfacedrives[i].bladeNumber;
 				this.surfacedrives[i].drive_output = this.prop_o * this.prop_vnd * Mathf.Abs(this.prop_vnd);
 				this.surfacedrives[i].bladeWashSpeed = 0f;
 				break;
@@ -1037,7 +1037,7 @@ public partial class GAircraft : MonoBehaviour
 				float _leftFactor = (this.labeled_surfacedrives[j].basicRotorProjectedVelocityLeftOffset + _projectedShare) * _powered;
 				float _rightFactor = (this.labeled_surfacedrives[j].basicRotorProjectedVelocityRightOffset + _projectedShare) * _powered;
 				// Damping opposing flow along rotor up, with the y|y| sign-keeping form.
-				float _dumperForce = -3.14159274f * this.labeled_surfacedrives[j].dumperForceMultiplier * this.labeled_surfacedrives[j].bladeLength * this.labeled_surfacedrives[j].bladeLength * this.kdrag * this.tmp_y * Mathf.Abs(this.tmp_y) * _powered;
+				float _dumperForce = -Mathf.PI * this.labeled_surfacedrives[j].dumperForceMultiplier * this.labeled_surfacedrives[j].bladeLength * this.labeled_surfacedrives[j].bladeLength * this.kdrag * this.tmp_y * Mathf.Abs(this.tmp_y) * _powered;
 				if (this.tmp_v.y < 0f)
 				{
 					_dumperForce *= this.ProcessLiftnDragOfElement_klift;
@@ -1244,7 +1244,7 @@ public partial class GAircraft : MonoBehaviour
 			case GDrive.TDriveType.propeller:
 				// π/60 * rpm * length, then the same propeller thrust rules.
 				this.prop_v = this.labeled_surfacedrives[j].drive_rpm * this.labeled_surfacedrives[j].bladeLength * 0.0523598762f;
-				this.prop_a = 1.57079637f - this.labeled_surfacedrives[j].bladeAngleYaw * 0.0174532924f;
+				this.prop_a = 1.57079637f - this.labeled_surfacedrives[j].bladeAngleYaw * Mathf.Deg2Rad;
 				this.prop_vn = this.prop_v * Mathf.Cos(this.prop_a);
 				this.prop_vnd = Vector3.Dot(this.rigidbodyVelocity + this.neg_windspeed, base.gameObject.transform.forward);
 				if (this.prop_vn > this.prop_vnd)
@@ -1256,21 +1256,21 @@ public partial class GAircraft : MonoBehaviour
 					this.prop_vnd = this.prop_vn;
 				}
 				this.prop_s = 0.5f * this.labeled_surfacedrives[j].bladeLength * (this.labeled_surfacedrives[j].bladeWidthMin + this.labeled_surfacedrives[j].bladeWidthMax);
-				this.prop_o = Mathf.Cos(this.labeled_surfacedrives[j].bladeAnglePitch * 0.0174532924f) * this.prop_s * this.labeled_surfacedrives[j].bladeShapeCoefficient * this.kdrag * (float)this.labeled_surfacedrives[j].bladeNumber;
+				this.prop_o = Mathf.Cos(this.labeled_surfacedrives[j].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.labeled_surfacedrives[j].bladeShapeCoefficient * this.kdrag * (float)this.labeled_surfacedrives[j].bladeNumber;
 				this.labeled_surfacedrives[j].drive_output = this.prop_o * this.prop_vnd * this.prop_vnd;
 				this.labeled_surfacedrives[j].bladeWashSpeed = this.prop_vnd;
 				break;
 			case GDrive.TDriveType.rotor:
 				// Same four-quarter rotor model, without the log line.
 				this.prop_v = this.labeled_surfacedrives[j].drive_rpm * this.labeled_surfacedrives[j].bladeLength * 0.0523598762f;
-				this.prop_a = 1.57079637f - this.labeled_surfacedrives[j].bladeAngleYaw * ((_throttle - 0.5f + this.labeled_surfacedrives[j].rotorCollectiveBias) * this.labeled_surfacedrives[j].rotorCollectiveCoefficient + (_forward_throttle - 0.5f) * this.labeled_surfacedrives[j].rotorCyclicForwardCoefficient) * 0.0174532924f;
-				this.prop_a_b = 1.57079637f - this.labeled_surfacedrives[j].bladeAngleYaw * ((_throttle - 0.5f + this.labeled_surfacedrives[j].rotorCollectiveBias) * this.labeled_surfacedrives[j].rotorCollectiveCoefficient - (_forward_throttle - 0.5f) * this.labeled_surfacedrives[j].rotorCyclicForwardCoefficient) * 0.0174532924f;
-				this.prop_a_l = 1.57079637f - this.labeled_surfacedrives[j].bladeAngleYaw * ((_throttle - 0.5f + this.labeled_surfacedrives[j].rotorCollectiveBias) * this.labeled_surfacedrives[j].rotorCollectiveCoefficient + (_side_throttle - 0.5f) * this.labeled_surfacedrives[j].rotorCyclicSideCoefficient) * 0.0174532924f;
-				this.prop_a_r = 1.57079637f - this.labeled_surfacedrives[j].bladeAngleYaw * ((_throttle - 0.5f + this.labeled_surfacedrives[j].rotorCollectiveBias) * this.labeled_surfacedrives[j].rotorCollectiveCoefficient - (_side_throttle - 0.5f) * this.labeled_surfacedrives[j].rotorCyclicSideCoefficient) * 0.0174532924f;
+				this.prop_a = 1.57079637f - this.labeled_surfacedrives[j].bladeAngleYaw * ((_throttle - 0.5f + this.labeled_surfacedrives[j].rotorCollectiveBias) * this.labeled_surfacedrives[j].rotorCollectiveCoefficient + (_forward_throttle - 0.5f) * this.labeled_surfacedrives[j].rotorCyclicForwardCoefficient) * Mathf.Deg2Rad;
+				this.prop_a_b = 1.57079637f - this.labeled_surfacedrives[j].bladeAngleYaw * ((_throttle - 0.5f + this.labeled_surfacedrives[j].rotorCollectiveBias) * this.labeled_surfacedrives[j].rotorCollectiveCoefficient - (_forward_throttle - 0.5f) * this.labeled_surfacedrives[j].rotorCyclicForwardCoefficient) * Mathf.Deg2Rad;
+				this.prop_a_l = 1.57079637f - this.labeled_surfacedrives[j].bladeAngleYaw * ((_throttle - 0.5f + this.labeled_surfacedrives[j].rotorCollectiveBias) * this.labeled_surfacedrives[j].rotorCollectiveCoefficient + (_side_throttle - 0.5f) * this.labeled_surfacedrives[j].rotorCyclicSideCoefficient) * Mathf.Deg2Rad;
+				this.prop_a_r = 1.57079637f - this.labeled_surfacedrives[j].bladeAngleYaw * ((_throttle - 0.5f + this.labeled_surfacedrives[j].rotorCollectiveBias) * this.labeled_surfacedrives[j].rotorCollectiveCoefficient - (_side_throttle - 0.5f) * this.labeled_surfacedrives[j].rotorCyclicSideCoefficient) * Mathf.Deg2Rad;
 				this.prop_vn = this.prop_v * Mathf.Cos((this.prop_a + this.prop_a_l + this.prop_a_r + this.prop_a_b) / 4f);
 				this.prop_vnd = this.prop_vn;
 				this.prop_s = 0.5f * this.labeled_surfacedrives[j].bladeLength * (this.labeled_surfacedrives[j].bladeWidthMin + this.labeled_surfacedrives[j].bladeWidthMax);
-				this.prop_o = Mathf.Cos(this.labeled_surfacedrives[j].bladeAnglePitch * 0.0174532924f) * this.prop_s * this.labeled_surfacedrives[j].bladeShapeCoefficient * this.kdrag * (float)this.labeled_surfacedrives[j].bladeNumber;
+				this.prop_o = Mathf.Cos(this.labeled_surfacedrives[j].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.labeled_surfacedrives[j].bladeShapeCoefficient * this.kdrag * (float)this.labeled_surfacedrives[j].bladeNumber;
 				this.labeled_surfacedrives[j].drive_output = this.prop_o * this.prop_vnd * Mathf.Abs(this.prop_vnd);
 				// Adds to the same ground-effect sum; a height of zero divides by zero.
 				this.kineticsGroundEffectForce += this.prop_vn / (this.labeled_surfacedrives[j].gameObject.transform.position.y - this.yPositionOfGround);
@@ -1279,11 +1279,11 @@ public partial class GAircraft : MonoBehaviour
 				break;
 			case GDrive.TDriveType.tailrotor:
 				this.prop_v = this.labeled_surfacedrives[j].drive_rpm * this.labeled_surfacedrives[j].bladeLength * 0.0523598762f;
-				this.prop_a = 1.57079637f - this.labeled_surfacedrives[j].bladeAngleYaw * (0.5f - _throttle) * 0.0174532924f;
+				this.prop_a = 1.57079637f - this.labeled_surfacedrives[j].bladeAngleYaw * (0.5f - _throttle) * Mathf.Deg2Rad;
 				this.prop_vn = this.prop_v * Mathf.Cos(this.prop_a);
 				this.prop_vnd = this.prop_vn;
 				this.prop_s = 0.5f * this.labeled_surfacedrives[j].bladeLength * (this.labeled_surfacedrives[j].bladeWidthMin + this.labeled_surfacedrives[j].bladeWidthMax);
-				this.prop_o = Mathf.Cos(this.labeled_surfacedrives[j].bladeAnglePitch * 0.0174532924f) * this.prop_s * this.labeled_surfacedrives[j].bladeShapeCoefficient * this.kdrag * (float)this.labeled_surfacedrives[j].bladeNumber;
+				this.prop_o = Mathf.Cos(this.labeled_surfacedrives[j].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.labeled_surfacedrives[j].bladeShapeCoefficient * this.kdrag * (float)this.labeled_surfacedrives[j].bladeNumber;
 				this.labeled_surfacedrives[j].drive_output = this.prop_o * this.prop_vnd * Mathf.Abs(this.prop_vnd);
 				this.labeled_surfacedrives[j].bladeWashSpeed = 0f;
 				break;

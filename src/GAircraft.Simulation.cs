@@ -32,7 +32,7 @@ public partial class GAircraft : MonoBehaviour
 		{
 			// Example: with surfacetrails_points of 30, a trail spans about 90 fixed steps before
 			// its slots are reused.
-			surfacetrails_interval_count = 3;
+			surfacetrails_interval_count = surfacetrails_interval_maxcount;
 			increase_trail_point = true;
 		}
 

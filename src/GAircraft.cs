@@ -803,7 +803,7 @@ public partial class GAircraft : MonoBehaviour {
             // each sub-vibrator fades in and out without a jump when it is re-rolled. The second
             // sine is the oscillation itself, with frequency in radians per second of remaining
             // time.
-            total += Mathf.Sin(vibrators[vibratorid].subvibrators[i].remainingTime / vibrators[vibratorid].subvibrators[i].totalTime * 3.1415926535897931f) * vibrators[vibratorid].subvibrators[i].amplitude * Mathf.Sin(vibrators[vibratorid].subvibrators[i].remainingTime * vibrators[vibratorid].subvibrators[i].frequency);
+            total += Mathf.Sin(vibrators[vibratorid].subvibrators[i].remainingTime / vibrators[vibratorid].subvibrators[i].totalTime * Mathf.PI) * vibrators[vibratorid].subvibrators[i].amplitude * Mathf.Sin(vibrators[vibratorid].subvibrators[i].remainingTime * vibrators[vibratorid].subvibrators[i].frequency);
         }
         // The sum is clamped to plus or minus saturationAt, so several sub-vibrators peaking
         // together cannot go past that bound.

@@ -68,7 +68,7 @@ public class GameState : StateBase {
 	}
 	
 	private IEnumerator EndMissionLater() {
-		yield return new WaitForSeconds(5f);
+		yield return new WaitForSeconds(Config.EndGameTimeout);
 		GameRoot.MissionComplete();
 	}
 	
