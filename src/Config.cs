@@ -45,9 +45,9 @@ public class Config {
 	public static void LoadSettings() {
 		// Bools are stored as ints, where 1 means true. A missing key falls back to the default:
 		// accelerometer off, music on, arcade mode on.
-		USE_ACCELEROMETER = PlayerPrefs.HasKey("USE_ACCELEROMETER") ? (PlayerPrefs.GetInt("USE_ACCELEROMETER") == 1 ? true : false) : false;
-		MUSIC_ON = PlayerPrefs.HasKey("MUSIC_ON") ? (PlayerPrefs.GetInt("MUSIC_ON") == 1 ? true : false) : true;
-		ARCADE_MODE = PlayerPrefs.HasKey("ARCADE_MODE") ? (PlayerPrefs.GetInt("ARCADE_MODE") == 1 ? true : false) : true;
+		USE_ACCELEROMETER = PlayerPrefs.HasKey("USE_ACCELEROMETER") ? PlayerPrefs.GetInt("USE_ACCELEROMETER") == 1 : false;
+		MUSIC_ON = PlayerPrefs.HasKey("MUSIC_ON") ? PlayerPrefs.GetInt("MUSIC_ON") == 1 : true;
+		ARCADE_MODE = PlayerPrefs.HasKey("ARCADE_MODE") ? PlayerPrefs.GetInt("ARCADE_MODE") == 1 : true;
 		
 		// Only the X key is checked, so all three axes are read once it exists. SaveSettings
 		// always writes all three together.

@@ -594,7 +594,7 @@ public partial class GAircraft : MonoBehaviour
 				// Blade area is length times mean width. Output = cos(pitch) * area * shape *
 				// kdrag * blades * v², which is never negative for a propeller.
 				this.prop_s = 0.5f * this.surfacedrives[i].bladeLength * (this.surfacedrives[i].bladeWidthMin + this.surfacedrives[i].bladeWidthMax);
-				this.prop_o = Mathf.Cos(this.surfacedrives[i].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.surfacedrives[i].bladeShapeCoefficient * this.kdrag * (float)this.surfacedrives[i].bladeNumber;
+				this.prop_o = Mathf.Cos(this.surfacedrives[i].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.surfacedrives[i].bladeShapeCoefficient * this.kdrag * this.surfacedrives[i].bladeNumber;
 				this.surfacedrives[i].drive_output = this.prop_o * this.prop_vnd * this.prop_vnd;
 				// bladeWashSpeed carries the inflow speed. Rotor and tail rotor set it to 0.
 				this.surfacedrives[i].bladeWashSpeed = this.prop_vnd;
@@ -625,7 +625,7 @@ public partial class GAircraft : MonoBehaviour
 				this.prop_vn = this.prop_v * Mathf.Cos((this.prop_a + this.prop_a_l + this.prop_a_r + this.prop_a_b) / 4f);
 				this.prop_vnd = this.prop_vn;
 				this.prop_s = 0.5f * this.surfacedrives[i].bladeLength * (this.surfacedrives[i].bladeWidthMin + this.surfacedrives[i].bladeWidthMax);
-				this.prop_o = Mathf.Cos(this.surfacedrives[i].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.surfacedrives[i].bladeShapeCoefficient * this.kdrag * (float)this.surfacedrives[i].bladeNumber;
+				this.prop_o = Mathf.Cos(this.surfacedrives[i].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.surfacedrives[i].bladeShapeCoefficient * this.kdrag * this.surfacedrives[i].bladeNumber;
 				// v|v| keeps the sign, so negative blade angle gives downward thrust.
 				this.surfacedrives[i].drive_output = this.prop_o * this.prop_vnd * Mathf.Abs(this.prop_vnd);
 				// Adds this rotor's axial speed divided by its height above ground to the
@@ -644,7 +644,7 @@ public partial class GAircraft : MonoBehaviour
 				this.prop_vn = this.prop_v * Mathf.Cos(this.prop_a);
 				this.prop_vnd = this.prop_vn;
 				this.prop_s = 0.5f * this.surfacedrives[i].bladeLength * (this.surfacedrives[i].bladeWidthMin + this.surfacedrives[i].bladeWidthMax);
-				this.prop_o = Mathf.Cos(this.surfacedrives[i].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.surfacedrives[i].bladeShapeCoefficient * this.kdrag * (float)this.surfacedrives[i].bladeNumber;
+				this.prop_o = Mathf.Cos(this.surfacedrives[i].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.surfacedrives[i].bladeShapeCoefficient * this.kdrag * this.surfacedrives[i].bladeNumber;
 				this.surfacedrives[i].drive_output = this.prop_o * this.prop_vnd * Mathf.Abs(this.prop_vnd);
 				this.surfacedrives[i].bladeWashSpeed = 0f;
 				break;
@@ -729,7 +729,7 @@ public partial class GAircraft : MonoBehaviour
 				}
 				// Blade share of total mass: bladeMass * blades / (that + body mass). Example: 20
 				// * 4 = 80 against 920 gives 0.08.
-				this.surfacedrives[i].rotorGyroscopicCoefficient = this.surfacedrives[i].bladeMass * (float)this.surfacedrives[i].bladeNumber / (this.surfacedrives[i].bladeMass * (float)this.surfacedrives[i].bladeNumber + base.gameObject.rigidbody.mass);
+				this.surfacedrives[i].rotorGyroscopicCoefficient = this.surfacedrives[i].bladeMass * this.surfacedrives[i].bladeNumber / (this.surfacedrives[i].bladeMass * this.surfacedrives[i].bladeNumber + base.gameObject.rigidbody.mass);
 				// Rotates the body so the rotor's up moves that fraction back toward last step's
 				// up, resisting tilt. The transform rotation is set directly, outside the physics
 				// forces, and regardless of simulationForcesActive.
@@ -1256,7 +1256,7 @@ public partial class GAircraft : MonoBehaviour
 					this.prop_vnd = this.prop_vn;
 				}
 				this.prop_s = 0.5f * this.labeled_surfacedrives[j].bladeLength * (this.labeled_surfacedrives[j].bladeWidthMin + this.labeled_surfacedrives[j].bladeWidthMax);
-				this.prop_o = Mathf.Cos(this.labeled_surfacedrives[j].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.labeled_surfacedrives[j].bladeShapeCoefficient * this.kdrag * (float)this.labeled_surfacedrives[j].bladeNumber;
+				this.prop_o = Mathf.Cos(this.labeled_surfacedrives[j].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.labeled_surfacedrives[j].bladeShapeCoefficient * this.kdrag * this.labeled_surfacedrives[j].bladeNumber;
 				this.labeled_surfacedrives[j].drive_output = this.prop_o * this.prop_vnd * this.prop_vnd;
 				this.labeled_surfacedrives[j].bladeWashSpeed = this.prop_vnd;
 				break;
@@ -1270,7 +1270,7 @@ public partial class GAircraft : MonoBehaviour
 				this.prop_vn = this.prop_v * Mathf.Cos((this.prop_a + this.prop_a_l + this.prop_a_r + this.prop_a_b) / 4f);
 				this.prop_vnd = this.prop_vn;
 				this.prop_s = 0.5f * this.labeled_surfacedrives[j].bladeLength * (this.labeled_surfacedrives[j].bladeWidthMin + this.labeled_surfacedrives[j].bladeWidthMax);
-				this.prop_o = Mathf.Cos(this.labeled_surfacedrives[j].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.labeled_surfacedrives[j].bladeShapeCoefficient * this.kdrag * (float)this.labeled_surfacedrives[j].bladeNumber;
+				this.prop_o = Mathf.Cos(this.labeled_surfacedrives[j].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.labeled_surfacedrives[j].bladeShapeCoefficient * this.kdrag * this.labeled_surfacedrives[j].bladeNumber;
 				this.labeled_surfacedrives[j].drive_output = this.prop_o * this.prop_vnd * Mathf.Abs(this.prop_vnd);
 				// Adds to the same ground-effect sum; a height of zero divides by zero.
 				this.kineticsGroundEffectForce += this.prop_vn / (this.labeled_surfacedrives[j].gameObject.transform.position.y - this.yPositionOfGround);
@@ -1283,7 +1283,7 @@ public partial class GAircraft : MonoBehaviour
 				this.prop_vn = this.prop_v * Mathf.Cos(this.prop_a);
 				this.prop_vnd = this.prop_vn;
 				this.prop_s = 0.5f * this.labeled_surfacedrives[j].bladeLength * (this.labeled_surfacedrives[j].bladeWidthMin + this.labeled_surfacedrives[j].bladeWidthMax);
-				this.prop_o = Mathf.Cos(this.labeled_surfacedrives[j].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.labeled_surfacedrives[j].bladeShapeCoefficient * this.kdrag * (float)this.labeled_surfacedrives[j].bladeNumber;
+				this.prop_o = Mathf.Cos(this.labeled_surfacedrives[j].bladeAnglePitch * Mathf.Deg2Rad) * this.prop_s * this.labeled_surfacedrives[j].bladeShapeCoefficient * this.kdrag * this.labeled_surfacedrives[j].bladeNumber;
 				this.labeled_surfacedrives[j].drive_output = this.prop_o * this.prop_vnd * Mathf.Abs(this.prop_vnd);
 				this.labeled_surfacedrives[j].bladeWashSpeed = 0f;
 				break;
@@ -1357,7 +1357,7 @@ public partial class GAircraft : MonoBehaviour
 					base.gameObject.rigidbody.AddForceAtPosition(this.labeled_surfacedrives[j].gameObject.transform.up * (0.25f * this.prop_o * this.prop_vnd * Mathf.Abs(this.prop_vnd)) * this.globalSimulationScale, this.labeled_surfacedrives[j].gameObject.transform.position + this.labeled_surfacedrives[j].gameObject.transform.right * this.labeled_surfacedrives[j].bladeLength * 0.5f);
 				}
 				// Same blade-mass fraction, and the same direct rotation of the body.
-				this.labeled_surfacedrives[j].rotorGyroscopicCoefficient = this.labeled_surfacedrives[j].bladeMass * (float)this.labeled_surfacedrives[j].bladeNumber / (this.labeled_surfacedrives[j].bladeMass * (float)this.labeled_surfacedrives[j].bladeNumber + base.gameObject.rigidbody.mass);
+				this.labeled_surfacedrives[j].rotorGyroscopicCoefficient = this.labeled_surfacedrives[j].bladeMass * this.labeled_surfacedrives[j].bladeNumber / (this.labeled_surfacedrives[j].bladeMass * this.labeled_surfacedrives[j].bladeNumber + base.gameObject.rigidbody.mass);
 				this.tmp_q = Quaternion.FromToRotation(this.labeled_surfacedrives[j].gameObject.transform.up, this.labeled_surfacedrives[j].rotorGyroscopicLastUp * this.labeled_surfacedrives[j].rotorGyroscopicCoefficient + this.labeled_surfacedrives[j].gameObject.transform.up * (1f - this.labeled_surfacedrives[j].rotorGyroscopicCoefficient));
 				base.gameObject.transform.rotation = this.tmp_q * base.gameObject.transform.rotation;
 				this.labeled_surfacedrives[j].rotorGyroscopicLastUp = this.labeled_surfacedrives[j].gameObject.transform.up;

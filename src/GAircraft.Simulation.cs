@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-using Vector3 = UnityEngine.Vector3;
-using Quaternion = UnityEngine.Quaternion;
-
 public partial class GAircraft : MonoBehaviour
 {
 	/// <summary>

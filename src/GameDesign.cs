@@ -89,8 +89,7 @@ public class PlayerRank {
 	
 	public override string ToString()
 	{
-		string s = "Rank #\"" + idx + "\"" + title + "\", exp: " + exp;
-		return s;
+		return "Rank #\"" + idx + "\"" + title + "\", exp: " + exp;
 	}
 	
 	/// <summary>

@@ -29,9 +29,7 @@ public class LandTask : TaskBase {
 	{
 		// Success set below is reported on the next update, when the base returns the completion
 		// flag.
-		bool b = base.UpdateTask();
-
-		if (b)
+		if (base.UpdateTask())
 			return true;
 
 		// Touching down anywhere at 5 knots or less settles the task: within 100 of a valid

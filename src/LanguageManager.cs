@@ -94,8 +94,7 @@ public class LanguageManager : MonoBehaviour {
 
 	public static ObjectiveData GetObjectiveById( string id ) {
 		GameDesignData gameDesign = GameRoot.Language.gameDesign;
-		ObjectiveData goal = gameDesign.GetObjectiveById( id );
-		return goal;
+		return gameDesign.GetObjectiveById( id );
 	}
 
 	/// <summary>

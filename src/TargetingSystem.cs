@@ -69,7 +69,7 @@ public class TargetingSystem : MonoBehaviour {
                 // Removing matched targets leaves only the ones that still need a frame.
                 _targets.RemoveAt(index);
 
-                if (lockEnabled && lockEnabled && frame.targetDef == _lockedTarget) {
+                if (lockEnabled && frame.targetDef == _lockedTarget) {
                     frame.SetLocked();
                 } else {
                     frame.SetMarked();
