@@ -18,9 +18,9 @@ public class AircraftList : MonoBehaviour {
 
 	private void HandleonPurchaseSuccessful (string productId)
 	{
-		StoreItem wingmenStore = GameRoot.Store.FindItemByType(StoreItemType.UNLOCK_ALL);
+		StoreItem unlockAllItem = GameRoot.Store.FindItemByType(StoreItemType.UNLOCK_ALL);
 		// Only the unlock-all purchase forces the play button on.
-		if (wingmenStore.itemID == productId) {
+		if (unlockAllItem.itemID == productId) {
 			
 			UpdateButtons(true);
 		}

@@ -13,12 +13,12 @@ public struct CrashDetectionParams {
 	
 	public float CrashAccelerationFlippedThreshold; // crash when plane flipped
 	
-	public CrashDetectionParams(float value1, float value2, float value3, float value4, float value5) {
-		CrashAcceleration1Threshold = value1;
-		CrashAcceleration2Threshold = value2;
-		CrashAcceleration1HoldTime = value3;
-		CrashAcceleration2HoldTime = value4;
-		CrashAccelerationFlippedThreshold = value5;
+	public CrashDetectionParams(float crashAcceleration1Threshold, float crashAcceleration2Threshold, float crashAcceleration1HoldTime, float crashAcceleration2HoldTime, float crashAccelerationFlippedThreshold) {
+		CrashAcceleration1Threshold = crashAcceleration1Threshold;
+		CrashAcceleration2Threshold = crashAcceleration2Threshold;
+		CrashAcceleration1HoldTime = crashAcceleration1HoldTime;
+		CrashAcceleration2HoldTime = crashAcceleration2HoldTime;
+		CrashAccelerationFlippedThreshold = crashAccelerationFlippedThreshold;
 	}
 }
 

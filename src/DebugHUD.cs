@@ -50,13 +50,13 @@ public class DebugHUD : MonoBehaviour
 		// lines may show in any order.
 		_instance._debugCategories[category] = text;
 		
-		string text2 = string.Empty;
+		string allLines = string.Empty;
 		foreach (string str in _instance._debugCategories.Values)
 		{
-			text2 = text2 + str + "\n";
+			allLines = allLines + str + "\n";
 		}
 		
 
-		_instance._output.text = text2;
+		_instance._output.text = allLines;
 	}
 }

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 public partial class GAircraft : MonoBehaviour
 {
-	#region lift and drag
+	#region drives
 	/// <summary>
 	/// Runs once per physics step. It walks every surface drive, then every labeled surface drive,
 	/// then the labeled misc parts. Per-step totals are reset here first. The misc loop reads the

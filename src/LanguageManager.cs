@@ -120,8 +120,8 @@ public class LanguageManager : MonoBehaviour {
 			}
 			
 			// get one at random
-			int object_id = Random.Range( 0, objectives.Length );
-			result = objectives[ object_id ];
+			int objectiveIdx = Random.Range( 0, objectives.Length );
+			result = objectives[ objectiveIdx ];
 			
 			// go on next iteration if this objective is hidden (i.e. given as a bonus at next rank)
 			if( result.hide ) {

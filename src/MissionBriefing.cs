@@ -36,9 +36,9 @@ public class MissionBriefing : MonoBehaviour {
 			int seconds = data.timer;
 			// A timer of 125 gives 2:05.
 			int minutes = Mathf.FloorToInt(seconds / 60.0f);
-			int seconds2 = Mathf.FloorToInt(seconds - minutes * 60);
+			int remainingSeconds = Mathf.FloorToInt(seconds - minutes * 60);
 						
-			timerAmountLabel.text = String.Format("{0:0}:{1:00}", minutes, seconds2);
+			timerAmountLabel.text = String.Format("{0:0}:{1:00}", minutes, remainingSeconds);
 		} else {
 			timerGroup.SetActive(false);
 		}

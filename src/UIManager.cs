@@ -162,10 +162,10 @@ public class UIManager : MonoBehaviour
 		GameObject frame = (GameObject) Instantiate(targetFrameTemplate.gameObject);
 		frame.transform.parent = targetFrameTemplate.transform.parent;
 		frame.SetActive(true);
-		TargetFrame frameType = frame.GetComponent<TargetFrame>();
-		frameType.targetPosition = target;
+		TargetFrame targetFrame = frame.GetComponent<TargetFrame>();
+		targetFrame.targetPosition = target;
 		
-		return frameType;
+		return targetFrame;
 	}
 	public TargetFrame ShowTargetFrame(TargetDefintion targetDef)
 	{
@@ -173,10 +173,10 @@ public class UIManager : MonoBehaviour
 		GameObject frame = (GameObject) Instantiate(targetFrameTemplate.gameObject);
 		frame.transform.parent = targetFrameTemplate.transform.parent;
 		frame.SetActive(true);
-		TargetFrame frameType = frame.GetComponent<TargetFrame>();
-		frameType.targetDef = targetDef;
+		TargetFrame targetFrame = frame.GetComponent<TargetFrame>();
+		targetFrame.targetDef = targetDef;
 		
-		return frameType;
+		return targetFrame;
 	}
 	
 	public void HideTargetFrame(GameObject frame)
